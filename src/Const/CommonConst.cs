@@ -47,7 +47,8 @@ namespace SportsDriveRecorder.Const
             NotReady,
             Play,
             Pause,
-            Stop
+            Stop,
+            Invert
         }
 
         // 再生動画種別

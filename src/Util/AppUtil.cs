@@ -1,4 +1,5 @@
 using DirectShowLib;
+using SportsDriveRecorder.Const;
 using System;
 using System.Diagnostics;
 
@@ -30,6 +31,42 @@ namespace SportsDriveRecorder.Util
                 }
                 return fileVerInfo;
             }
+        }
+
+        /// <summary>
+        /// ファイルバージョン(AllInOne)のメジャー番号
+        /// </summary>
+        public static int FileVersionMajorAll
+        {
+            get { return GetFileVersionPart(CommonConst.FILEVERSION_ALL, 0); }
+        }
+
+        /// <summary>
+        /// ファイルバージョン(AllInOne)のマイナー番号
+        /// </summary>
+        public static int FileVersionMinorAll
+        {
+            get { return GetFileVersionPart(CommonConst.FILEVERSION_ALL, 1); }
+        }
+
+        /// <summary>
+        /// 文字列リソースを取得する(無い場合はnull)
+        /// </summary>
+        /// <param name="id">リソースID</param>
+        /// <returns></returns>
+        public static string GetStringResource(uint id)
+        {
+            return Properties.Resources.ResourceManager.GetString(id.ToString());
+        }
+
+        /// <summary>
+        /// バージョン文字列("a.b")の指定番目の番号を取得する(無い場合は0)
+        /// </summary>
+        private static int GetFileVersionPart(string version, int index)
+        {
+            string[] parts = (version ?? string.Empty).Split('.');
+            int value;
+            return (parts.Length > index && int.TryParse(parts[index], out value)) ? value : 0;
         }
 
         /// <summary>
