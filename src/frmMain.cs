@@ -663,7 +663,7 @@ namespace SportsDriveRecorder
                     == DialogResult.Yes)
                 {
                     // Opens the download page through the shell's default handler.
-                    Process.Start(CommonConst.URL_EULA);
+                    Process.Start(CommonConst.URL_DOWNLOAD_SITE);
                 }
             }
         }

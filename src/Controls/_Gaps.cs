@@ -1,4 +1,4 @@
-// 仮宣言(issue 6 / 7 で置き換える): controls, declarations only.
+// 仮宣言(issue 6 で置き換える): controls, declarations only.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -60,40 +60,5 @@ namespace SportsDriveRecorder.Controls
         public int Value { get; set; }
         public void SetContents(List<ChapterData> chapterDataList) { }
         public int GetLocationToX(Point point) { return -1; }
-    }
-
-    public class PlayMoviePanel : UserControl
-    {
-        public event EventHandler ChangeZoomState;
-        public event EventHandler ChangePlayState;
-        public event EventHandler ValueChanged;
-        public event EventHandler UserValueChanged;
-        public event EventHandler IndexChanged;
-        public event EventHandler NextTrip;
-        public event EventHandler PrevTrip;
-        public event EventHandler ValuePlayFirstChanged;
-        public event EventHandler PlayMoveNotFound;
-
-        /// 読み込み: Movie はトリップを startChapterIndex の先頭から、Event/Surveillance はクリップ(startChapterIndex の startTime ms から)
-        public void Open(CommonConst.PlayType playType, List<ChapterData> chapterDataList, int startChapterIndex, int startTime) { throw new NotImplementedException(); }
-        public void Close() { }
-        public CommonConst.PlayStatus PlayStatus { get { return CommonConst.PlayStatus.Stop; } }
-        public CommonConst.PlayType PlayType { get; }
-        public void Play() { }
-        public void Pause() { }
-        public ChapterData CurrentChapterData { get; }
-        public List<ChapterData> ChapterDataList { get; } = new List<ChapterData>();
-        public bool IsZoom() { return false; }
-        public void ResetScale() { }
-        public ToolTip OtherTooltip { get; set; }
-        public int Value { get; set; }
-        public int MinValue { get; }
-        public int CurrentIndex { get; }
-        public int CurrentFrame { get; }
-        public bool SelectFrame { get; set; }
-        public bool IsFilter { get; }
-        public bool IsSettingRatePlay { get; }
-        public PictureData CurrentPictureData { get; }
-        public int SelectStartSumFrameTS { get; }
     }
 }

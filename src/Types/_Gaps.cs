@@ -14,6 +14,8 @@ namespace SportsDriveRecorder.Types
 
         /// <param name="path">a folder of recordings (a card's or a backup's MOVE) or one recording file</param>
         public CardData(string path) { throw new NotImplementedException(); }
+        /// カードのルート(MOVE の親フォルダ、PC のファイルでは null)
+        public string DirPathCard { get; }
         public List<TripData> TripList { get; }
         /// MOV_PRCT.DAT の記録 (時刻順)
         public List<MoveProtectInfo> MoveProtectInfoList { get; }
