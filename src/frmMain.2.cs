@@ -849,6 +849,8 @@ namespace SportsDriveRecorder
                 }
                 else
                 {
+                    isMapVisible = true;
+                    pnlMapButton.Visible = false;
                     pnlMap.Visible = true;
                     webMapControl.Visible = true;
 
@@ -877,6 +879,8 @@ namespace SportsDriveRecorder
                 {
                     webMapControl.Visible = false;
                     pnlMap.Visible = false;
+                    isMapVisible = false;
+                    pnlMapButton.Visible = true;
                 }
             }
             catch (Exception ex)

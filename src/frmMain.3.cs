@@ -1097,6 +1097,382 @@ namespace SportsDriveRecorder
        
         #endregion
 
+        #region 読み込み
+
+        /// <summary>
+        /// ファイルを読み込む
+        /// </summary>
+        /// <param name="path">MOVEフォルダまたは動画ファイルのパス</param>
+        /// <returns>読み込めたかどうか</returns>
+        private bool ReadFile(string path)
+        {
+            bool flag = this.isLoading;
+            this.isLoading = true;
+            try
+            {
+                this.cardData = new CardData(path);
+                if (this.cardData.TripList.Count == 0)
+                {
+                    throw new FileNotFoundException("ファイルが見つかりません。", path);
+                }
+
+                // 取付方法から表示モードを決める(DEVICETYPEとDispModeの番号は位置でしか一致しないため明示的に変換する)
+                this.dispMode = (this.cardData.DeviceType == CommonConst.DEVICETYPE_SEPARATE) ? CommonConst.DispMode.Separate : CommonConst.DispMode.AllInOne;
+
+                this.UpdateRecList(this.cardData.TripList);
+                this.UpdateEventList(this.cardData.MoveProtectInfoList);
+                this.UpdateSurveillanceList(this.cardData.MoveProtectInfoList);
+                this.CreateMapChapterPoint();
+                this.cardData.StartCreateThumbnail();
+
+                this.UpdateDispMode();
+                return this.ChangeRecSelectRow(0, 0);
+            }
+            catch (Exception ex)
+            {
+                Loggers loggers = new Loggers();
+                loggers.Warn(string.Format("{0} 警告内容:{1}", Loggers.GetMethodName(), ex.Message));
+                loggers.Debug(ex);
+
+                this.CloseFile();
+                MessageBox.Show("ファイルを読み込めません。", "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return false;
+            }
+            finally
+            {
+                this.isLoading = flag;
+            }
+        }
+
+        /// <summary>
+        /// 開いているファイルを閉じて初期画面に戻す
+        /// </summary>
+        private void CloseFile()
+        {
+            bool flag = this.isLoading;
+            this.isLoading = true;
+            try
+            {
+                this.playMoviePanel.Close();
+
+                this.tblRec.Rows.Clear();
+                this.tblChapter.Rows.Clear();
+                this.tblEvent.Rows.Clear();
+                this.tblSurveillance.Rows.Clear();
+
+                // 地図のマーカーと線を消す
+                this.webMapControl.RemoveMarker(MarkerType.C);
+                this.webMapControl.RemoveMarker(MarkerType.E);
+                this.webMapControl.RemoveMarker(MarkerType.S);
+                this.webMapControl.DrawMarker();
+                this.webMapControl.DrawPolyline();
+
+                if (this.cardData != null)
+                {
+                    this.cardData.Dispose();
+                    this.cardData = null;
+                }
+
+                this.tsmiBackupBackup.Enabled = false;
+                this.tsmiFileSave.Enabled = false;
+                this.btnFileSave.Enabled = false;
+
+                this.dispMode = CommonConst.DispMode.Init;
+                this.UpdateGraphs(false);
+                this.UpdateDispMode();
+                this.UpdateTopButtons();
+                this.UpdateFormTitle();
+                this.UpdateDateTimeLabel();
+            }
+            finally
+            {
+                this.isLoading = flag;
+            }
+        }
+
+        #endregion
+
+        #region 選択
+
+        /// <summary>
+        /// トリップを選択して再生する
+        /// </summary>
+        /// <param name="tripIndex">トリップの番号</param>
+        /// <param name="chapterIndex">再生を始めるチャプターの番号</param>
+        /// <returns>読み込めたかどうか</returns>
+        private bool ChangeRecSelectRow(int tripIndex, int chapterIndex)
+        {
+            if (this.cardData == null || tripIndex < 0 || tripIndex >= this.cardData.TripList.Count)
+            {
+                return false;
+            }
+            TripData trip = this.cardData.TripList[tripIndex];
+            if (chapterIndex < 0 || chapterIndex >= trip.ChapterDataList.Count)
+            {
+                return false;
+            }
+
+            bool flag = this.isLoading;
+            this.isLoading = true;
+            try
+            {
+                this.playMoviePanel.Close();
+                this.playMoviePanel.Open(CommonConst.PlayType.Movie, trip.ChapterDataList, chapterIndex, 0);
+                if (!this.playMoviePanel.IsFilter)
+                {
+                    // 動画ファイルが読み込めない(PlayMoveNotFound で閉じられている)
+                    return false;
+                }
+
+                this.tblChapter.Rows.Clear();
+                this.UpdateChapterList(trip, chapterIndex);
+                this.DrawPolyline(trip);
+                this.lineChart.SetContents(trip.ChapterDataList);
+                this.circleChart.SetContents(trip.ChapterDataList);
+
+                this.SelectGridRow(this.dgvRec, tripIndex);
+                this.webMapControl.ChangeActiveMarker(string.Format("{0}{1}_{2}", TABID_CHAPTER, tripIndex, chapterIndex));
+
+                this.playMoviePanel.Play();
+                return true;
+            }
+            finally
+            {
+                this.isLoading = flag;
+            }
+        }
+
+        /// <summary>
+        /// イベントを選択して再生する
+        /// </summary>
+        /// <param name="index">イベント一覧の行番号</param>
+        /// <returns>読み込めたかどうか</returns>
+        private bool ChangeEventSelectRow(int index)
+        {
+            if (index < 0 || index >= this.dgvEvent.Rows.Count)
+            {
+                return false;
+            }
+            MoveProtectInfo mpi = (MoveProtectInfo)((DataRowView)this.dgvEvent.Rows[index].DataBoundItem).Row[this.colEventMoveProtectInfo];
+            List<ChapterData> chapterDataList;
+            int tripIndex, startChapterIndex, startTime;
+            this.cardData.GetEventChapter(mpi, out chapterDataList, out tripIndex, out startChapterIndex, out startTime);
+
+            return this.ChangeProtectSelectRow(CommonConst.PlayType.Event, chapterDataList, tripIndex, startChapterIndex, startTime,
+                CommonConst.EVENT_TIME_SPAN_FRONT + CommonConst.EVENT_TIME_SPAN_BACK, this.dgvEvent, index, TABID_EVENT);
+        }
+
+        /// <summary>
+        /// 防犯記録を選択して再生する
+        /// </summary>
+        /// <param name="index">防犯一覧の行番号</param>
+        /// <returns>読み込めたかどうか</returns>
+        private bool ChangeSurveillanceSelectRow(int index)
+        {
+            if (index < 0 || index >= this.dgvSurveillance.Rows.Count)
+            {
+                return false;
+            }
+            MoveProtectInfo mpi = (MoveProtectInfo)((DataRowView)this.dgvSurveillance.Rows[index].DataBoundItem).Row[this.colSurveillanceMoveProtectInfo];
+            List<ChapterData> chapterDataList;
+            int tripIndex, startChapterIndex, startTime;
+            this.cardData.GetSurveillanceChapter(mpi, out chapterDataList, out tripIndex, out startChapterIndex, out startTime);
+
+            return this.ChangeProtectSelectRow(CommonConst.PlayType.Surveillance, chapterDataList, tripIndex, startChapterIndex, startTime,
+                CommonConst.SURV_TIME_SPAN_BACK, this.dgvSurveillance, index, TABID_SURVEILLANCE);
+        }
+
+        /// <summary>
+        /// イベント・防犯記録のクリップを読み込んで再生する
+        /// </summary>
+        private bool ChangeProtectSelectRow(CommonConst.PlayType playType, List<ChapterData> chapterDataList, int tripIndex, int startChapterIndex, int startTime,
+            int timeSpan, SportsDriveRecorder.Controls.DataGridView dgv, int index, string tabId)
+        {
+            if (chapterDataList == null || chapterDataList.Count == 0)
+            {
+                return false;
+            }
+
+            bool flag = this.isLoading;
+            this.isLoading = true;
+            try
+            {
+                this.playMoviePanel.Close();
+                this.playMoviePanel.Open(playType, chapterDataList, startChapterIndex, startTime);
+                if (!this.playMoviePanel.IsFilter)
+                {
+                    // 動画ファイルが読み込めない(PlayMoveNotFound で閉じられている)
+                    return false;
+                }
+
+                // チャプター一覧はクリップのトリップにする
+                this.tblChapter.Rows.Clear();
+                this.UpdateChapterList(this.cardData.TripList[tripIndex], startChapterIndex);
+                this.DrawPolylineEvent(chapterDataList, this.playMoviePanel.MinValue, this.playMoviePanel.MinValue + timeSpan);
+                this.lineChart.SetContents(chapterDataList);
+                this.circleChart.SetContents(chapterDataList);
+
+                this.SelectGridRow(dgv, index);
+                this.webMapControl.ChangeActiveMarker(tabId + index);
+
+                this.playMoviePanel.Play();
+                return true;
+            }
+            finally
+            {
+                this.isLoading = flag;
+            }
+        }
+
+        /// <summary>
+        /// 一覧の行を選択する
+        /// </summary>
+        private void SelectGridRow(SportsDriveRecorder.Controls.DataGridView dgv, int index)
+        {
+            if (!dgv.Rows[index].Selected)
+            {
+                dgv.CurrentCell = dgv.Rows[index].Cells[0];
+                dgv.Rows[index].Selected = true;
+                dgv.Invalidate();
+            }
+        }
+
+        /// <summary>
+        /// タブの選択を再生中の動画に通知する
+        /// </summary>
+        /// <param name="tabId">タブID</param>
+        /// <param name="index">選択された行</param>
+        private void notifyTabInfo(string tabId, int index)
+        {
+            if (tabId == TABID_CHAPTER && index < this.playMoviePanel.ChapterDataList.Count)
+            {
+                // チャプターの先頭へ移動する
+                int sumFrameTimeSpan = 0;
+                for (int i = 0; i < index; i++)
+                {
+                    sumFrameTimeSpan += this.playMoviePanel.ChapterDataList[i].GetPictureData(true).GetFrameTimeSpan;
+                }
+                this.playMoviePanel.Value = sumFrameTimeSpan;
+            }
+        }
+
+        /// <summary>
+        /// Gメーターの目盛に合うボタン画像を取得する
+        /// </summary>
+        /// <param name="maxG">目盛(0.5～3.0、0.5刻み)</param>
+        /// <param name="image">ボタン画像</param>
+        /// <param name="pushedImage">押下時のボタン画像</param>
+        private void GetMaxGImage(double maxG, out Image image, out Image pushedImage)
+        {
+            string name = string.Format("button_maxg_{0:00}", maxG * 10);
+            image = (Image)Properties.Resources.ResourceManager.GetObject(name);
+            pushedImage = (Image)Properties.Resources.ResourceManager.GetObject(name + "_push");
+            if (image == null)
+            {
+                throw new ArgumentOutOfRangeException("maxG", maxG, "未対応のG値です。");
+            }
+        }
+
+        /// <summary>
+        ///  マップに防犯情報の位置情報を立てる
+        /// </summary>
+        private void CreateMapSurveillancePoint()
+        {
+            for (int i = 0; i < this.dgvSurveillance.Rows.Count; i++)
+            {
+                MoveProtectInfo mpi = (MoveProtectInfo)((DataRowView)this.dgvSurveillance.Rows[i].DataBoundItem).Row[this.colSurveillanceMoveProtectInfo];
+                Location loc = MemoryCardUtil.ConvStringCoordJ2W(mpi.PosWest, (double)mpi.Longitude / 100, mpi.PosSouth, (double)mpi.Latitude / 100);
+                double cirLati = KmlUtil.ConvS2D(loc.Latitude, 6);
+                double cirLont = KmlUtil.ConvS2D(loc.Longitude, 6);
+                if ((cirLati != 0) || (cirLont != 0))
+                {
+                    string info = mpi.DateTime.ToString("yyyy.MM.dd HH:mm:ss");
+                    webMapControl.AddMarker(TABID_SURVEILLANCE + i, cirLati, cirLont, info, MarkerType.S, i);
+                }
+            }
+            webMapControl.DrawMarker();
+        }
+
+        #endregion
+
+        #region サムネイル
+
+        /// <summary>
+        /// トリップのサムネイル作成後
+        /// </summary>
+        private void Chapter_CreatedRecThumbnail(ChapterData sender, EventArgs e)
+        {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new ChapterData.CreatedThumbnailHandler(this.Chapter_CreatedRecThumbnail), sender, e);
+                return;
+            }
+            if (this.cardData != null)
+            {
+                // 一覧の行はトリップの順
+                int index = this.cardData.TripList.IndexOf(sender.Parent);
+                this.SetThumbnail(this.tblRec, null, index, this.colRecThumb, sender.GetPathThumbnail(false));
+            }
+        }
+
+        /// <summary>
+        /// チャプターのサムネイル作成後
+        /// </summary>
+        private void Chapter_CreatedChapterThumbnail(ChapterData sender, EventArgs e)
+        {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new ChapterData.CreatedThumbnailHandler(this.Chapter_CreatedChapterThumbnail), sender, e);
+                return;
+            }
+            this.SetThumbnail(this.tblChapter, this.colChapterChapterData, sender, this.colChapterThumb, sender.GetPathThumbnail(false));
+        }
+
+        /// <summary>
+        /// イベントのサムネイル作成後
+        /// </summary>
+        private void cardData_CreatedProtectThumbnail(MoveProtectInfo sender, EventArgs e)
+        {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new CardData.CreatedProtectThumbnailHandler(this.cardData_CreatedProtectThumbnail), sender, e);
+                return;
+            }
+            this.SetThumbnail(this.tblEvent, this.colEventMoveProtectInfo, sender, this.colEventThumb, sender.PathThumbnail);
+        }
+
+        /// <summary>
+        /// 防犯記録のサムネイル作成後
+        /// </summary>
+        private void cardData_CreatedSurveillanceThumbnail(MoveProtectInfo sender, EventArgs e)
+        {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new CardData.CreatedSurveillanceThumbnailHandler(this.cardData_CreatedSurveillanceThumbnail), sender, e);
+                return;
+            }
+            this.SetThumbnail(this.tblSurveillance, this.colSurveillanceMoveProtectInfo, sender, this.colSurveillanceThumb, sender.PathThumbnail);
+        }
+
+        /// <summary>
+        /// 一覧の行にサムネイルを設定する(keyColumn が null の時は key を行番号とする)
+        /// </summary>
+        private void SetThumbnail(DataTable table, DataColumn keyColumn, object key, DataColumn thumbColumn, string path)
+        {
+            for (int i = 0; i < table.Rows.Count; i++)
+            {
+                if ((keyColumn == null) ? key.Equals(i) : table.Rows[i][keyColumn] == key)
+                {
+                    if (!string.IsNullOrEmpty(path) && table.Rows[i][thumbColumn] == DBNull.Value)
+                    {
+                        table.Rows[i][thumbColumn] = FileUtil.CreateImage(path);
+                    }
+                }
+            }
+        }
+
+        #endregion
+
         #endregion
         #endregion
     }
