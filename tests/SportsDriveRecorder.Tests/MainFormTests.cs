@@ -1,12 +1,22 @@
+using System;
+using System.Data;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using SportsDriveRecorder.Const;
+using SportsDriveRecorder.Controls;
+using WebMapControl;
 using Xunit;
 
 namespace SportsDriveRecorder.Tests
 {
     public class MainFormTests
     {
+        private static int Rows(frmMain form, string table)
+        {
+            return Priv.Get<DataTable>(form, table).Rows.Count;
+        }
+
         [Fact]
         public void StartsInInitialMode()
         {
@@ -20,6 +30,64 @@ namespace SportsDriveRecorder.Tests
                 Assert.Equal(CommonConst.DispMode.Init, Priv.Get<CommonConst.DispMode>(form, "dispMode"));
                 Assert.False(Priv.Get<Panel>(form, "pnlCenter").Visible);
                 Assert.False(Priv.Get<Panel>(form, "pnlRight").Visible);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void OpensACardSelectsAndCloses()
+        {
+            DateTime t0 = new DateTime(2026, 5, 1, 10, 0, 0);
+            string root = CardBuilder.MakeCard(new[] { t0, t0.AddSeconds(10), t0.AddMinutes(10) }, 10, 1000, 1,
+                CardBuilder.Record(t0.AddSeconds(15), 1), CardBuilder.Record(t0.AddMinutes(10).AddSeconds(2), 3));
+            using (var form = new frmMain())
+            {
+                form.Show();
+                Application.DoEvents();
+                var player = Priv.Get<PlayMoviePanel>(form, "playMoviePanel");
+
+                // カードを開く(ジョブ3): 4つの一覧、表示モード、最初のトリップの再生
+                Assert.True((bool)Priv.Call(form, "ReadFile", Path.Combine(root, "MOVE")));
+                Assert.Equal(new[] { 2, 2, 1, 1 }, new[] { Rows(form, "tblRec"), Rows(form, "tblChapter"), Rows(form, "tblEvent"), Rows(form, "tblSurveillance") });
+                Assert.Equal(CommonConst.DispMode.Separate, Priv.Get<CommonConst.DispMode>(form, "dispMode"));
+                Assert.Equal(CommonConst.PlayType.Movie, player.PlayType);
+                Assert.Equal(CommonConst.PlayStatus.Play, player.PlayStatus);
+
+                // イベントの行(ジョブ7): クリップは 15s - 12s = 3s から
+                Assert.True((bool)Priv.Call(form, "ChangeEventSelectRow", 0));
+                Assert.Equal(CommonConst.PlayType.Event, player.PlayType);
+                Assert.Equal(3000, player.MinValue);
+                Assert.Equal(0, player.CurrentIndex);
+
+                // 地図のチャプターマーカー(ジョブ7): 2つ目のトリップを選ぶ
+                Priv.Call(form, "webMapControl_MarkerClick", null, new MapEventArgs { Marker = MarkerType.CHAPTER, TripIndex = 1, ChapterIndex = 0 });
+                Assert.Equal(CommonConst.PlayType.Movie, player.PlayType);
+                Assert.True(Priv.Get<DataGridView>(form, "dgvRec").Rows[1].Selected);
+                Assert.Equal(1, Rows(form, "tblChapter"));
+
+                // 閉じる: 初期モードに戻る
+                Priv.Call(form, "CloseFile");
+                Assert.Equal(CommonConst.DispMode.Init, Priv.Get<CommonConst.DispMode>(form, "dispMode"));
+                Assert.Equal(0, Rows(form, "tblRec") + Rows(form, "tblEvent"));
+                Assert.Null(Priv.Get<object>(form, "cardData"));
+                Assert.False(Priv.Get<Panel>(form, "pnlCenter").Visible);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void MaxGButtonCyclesTheScale()
+        {
+            using (var form = new frmMain())
+            {
+                form.Show();
+                var chart = Priv.Get<CircleChart>(form, "circleChart");
+                chart.MaxG = 2.5;
+                Priv.Call(form, "btnMaxG_Click", null, EventArgs.Empty);
+                Assert.Equal(3.0, chart.MaxG);
+                Priv.Call(form, "btnMaxG_Click", null, EventArgs.Empty);
+                Assert.Equal(0.5, chart.MaxG);
+                Assert.Throws<ArgumentOutOfRangeException>(() => Priv.Call(form, "GetMaxGImage", 1.2, null, null));
                 form.Close();
             }
         }
