@@ -62,7 +62,7 @@ namespace SportsDriveRecorder.Tests
                 // 地図のチャプターマーカー(ジョブ7): 2つ目のトリップを選ぶ
                 Priv.Call(form, "webMapControl_MarkerClick", null, new MapEventArgs { Marker = MarkerType.CHAPTER, TripIndex = 1, ChapterIndex = 0 });
                 Assert.Equal(CommonConst.PlayType.Movie, player.PlayType);
-                Assert.True(Priv.Get<DataGridView>(form, "dgvRec").Rows[1].Selected);
+                Assert.True(Priv.Get<SportsDriveRecorder.Controls.DataGridView>(form, "dgvRec").Rows[1].Selected);
                 Assert.Equal(1, Rows(form, "tblChapter"));
 
                 // 閉じる: 初期モードに戻る
