@@ -9,19 +9,6 @@ using SportsDriveRecorder.Types;
 
 namespace SportsDriveRecorder.Util
 {
-    public static class FileUtil
-    {
-        public static readonly string EXTENSION_MP4 = ".MP4";
-        public static readonly string EXTENSION_DAT = ".DAT";
-        public static bool ExtensionEquals(string path, string extension) { throw new NotImplementedException(); }
-        public static string CombinePath(string path1, string path2) { return System.IO.Path.Combine(path1, path2); }
-        public static string CreateTempFolder() { return System.IO.Path.GetTempPath(); }
-        public static List<string> GetMoveFiles(string dir) { throw new NotImplementedException(); }
-        public static void GetFileName(string path, out string dir, out string file) { throw new NotImplementedException(); }
-        public static void CreateProcess(string path) { throw new NotImplementedException(); }
-        public static Image CreateImage(string path) { throw new NotImplementedException(); }
-    }
-
     public static class KmlUtil
     {
         public static void ExportKmz(List<ChapterData> chapterDataList, int startChapterIndex, int startTime, MoveProtectInfo mpi, string path) { throw new NotImplementedException(); }
@@ -36,12 +23,6 @@ namespace SportsDriveRecorder.Util
         public static Font GetFontEurostile(float size) { return new Font(FontFamily.GenericSansSerif, size); }
         public static Font GetFontEurostileBold(float size, FontStyle style) { return new Font(FontFamily.GenericSansSerif, size, style); }
         public static Font GetFontEurostileBoldItalic(float size) { return new Font(FontFamily.GenericSansSerif, size, FontStyle.Bold | FontStyle.Italic); }
-    }
-
-    public class FfmpegUtil
-    {
-        /// 動画の time(ms) の画像をサムネイルとして保存する
-        public bool CreateThumbnail(string pathMovie, string pathThumbnail, int time) { throw new NotImplementedException(); }
     }
 
     public static class PictureDataUtil
