@@ -156,10 +156,11 @@ namespace SportsDriveRecorder.Types
         }
 
         /// <summary>
-        /// 読み込んだ映像データを解放する
+        /// 読み込んだ映像データと通知先を解放する
         /// </summary>
         internal void Release()
         {
+            this.CreatedThumbnail = null;
             lock (this.lockPicture)
             {
                 this.pictureData = null;
