@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace SportsDriveRecorder.Controls
+{
+    /// <summary>
+    /// 一覧のサムネイル列
+    /// </summary>
+    public class CustomDataGridViewImageColumn : DataGridViewImageColumn
+    {
+    }
+}

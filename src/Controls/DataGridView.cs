@@ -1,0 +1,29 @@
+using System.Drawing;
+
+namespace SportsDriveRecorder.Controls
+{
+    /// <summary>
+    /// 一覧(暗色の DataGridView)
+    /// </summary>
+    public class DataGridView : System.Windows.Forms.DataGridView
+    {
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        public DataGridView()
+        {
+            this.BackgroundColor = Color.FromArgb(30, 34, 40);
+            this.GridColor = Color.FromArgb(60, 66, 76);
+            this.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.DefaultCellStyle.BackColor = this.BackgroundColor;
+            this.DefaultCellStyle.ForeColor = Color.White;
+            this.DefaultCellStyle.SelectionBackColor = Color.FromArgb(38, 96, 150);
+            this.DefaultCellStyle.SelectionForeColor = Color.White;
+        }
+
+        /// <summary>
+        /// 前後の項目へ移る前に選択していた行
+        /// </summary>
+        public int BeforeRowIndex { get; set; }
+    }
+}
