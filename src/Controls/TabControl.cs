@@ -15,6 +15,7 @@ namespace SportsDriveRecorder.Controls
         {
             this.DrawMode = TabDrawMode.OwnerDrawFixed;
             this.SizeMode = TabSizeMode.Fixed;
+            this.BackColor = Color.FromArgb(30, 34, 40);
         }
 
         protected override void OnDrawItem(DrawItemEventArgs e)
