@@ -18,23 +18,9 @@ namespace SportsDriveRecorder.Util
         public static VideoFrame[] getVideoFrames(List<ChapterData> chapterDataList, int startSTS, int endSTS) { throw new NotImplementedException(); }
     }
 
-    public static class FontUtil
-    {
-        public static Font GetFontEurostile(float size) { return new Font(FontFamily.GenericSansSerif, size); }
-        public static Font GetFontEurostileBold(float size, FontStyle style) { return new Font(FontFamily.GenericSansSerif, size, style); }
-        public static Font GetFontEurostileBoldItalic(float size) { return new Font(FontFamily.GenericSansSerif, size, FontStyle.Bold | FontStyle.Italic); }
-    }
-
     public static class PictureDataUtil
     {
         public static VideoFrame GetCameraFrame(List<ChapterData> chapterDataList, int sumFrameTimeSpan) { throw new NotImplementedException(); }
     }
 
-    public class VersionCheck
-    {
-        public delegate void DownloadFileCompletedHandler(VersionCheck sender);
-        public event DownloadFileCompletedHandler DownloadFileCompleted;
-        public void Start() { }
-        public bool IsNewVersion(FileVersionInfo fileVersionInfo) { return true; }
-    }
 }

@@ -2,6 +2,9 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
+using System.Threading;
+using SportsDriveRecorder.Const;
 using SportsDriveRecorder.Util;
 using Xunit;
 
@@ -41,6 +44,35 @@ namespace SportsDriveRecorder.Tests
             File.Delete(thumb);
             Assert.False(File.Exists(thumb));
             Assert.False(new FfmpegUtil().CreateThumbnail(movie, thumb, 5000));
+        }
+
+        [Theory]
+        [InlineData(-1, true)]
+        [InlineData(0, true)]
+        [InlineData(1, false)]
+        public void VersionCheckComparesPublishedVersion(int majorDelta, bool expected)
+        {
+            FileVersionInfo running = FileVersionInfo.GetVersionInfo(typeof(frmMain).Assembly.Location);
+            string published = string.Format(" {0}.{1}.{2}.{3}\r\n", running.FileMajorPart + majorDelta,
+                running.FileMinorPart, running.FileBuildPart, running.FilePrivatePart);
+            string file = Path.Combine(CardBuilder.NewDir(), "ver.txt");
+            File.WriteAllText(file, published);
+            FieldInfo url = typeof(CommonConst).GetField("URL_VER_CHECK");
+            object original = url.GetValue(null);
+            var done = new ManualResetEvent(false);
+            var check = new VersionCheck();
+            check.DownloadFileCompleted += sender => done.Set();
+            try
+            {
+                url.SetValue(null, new Uri(file).AbsoluteUri);
+                check.Start();
+                Assert.True(done.WaitOne(10000));
+            }
+            finally
+            {
+                url.SetValue(null, original);
+            }
+            Assert.Equal(expected, check.IsNewVersion(running));
         }
     }
 }
