@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using DataLibrary.Device.Beacon.Midao.Sensor;
 using DataLibrary.Pictures.Frame;
+using SportsDriveRecorder.Const;
 using SportsDriveRecorder.Controls;
 using SportsDriveRecorder.Types;
 using Xunit;
@@ -63,6 +64,36 @@ namespace SportsDriveRecorder.Tests
 
                 chart.SetContents(null);
                 Assert.True(chart.GetLocationToX(new Point(108, 50)) < 0);
+            }
+        }
+
+        [Fact]
+        public void CircleChartMarksTheFrameGOnItsScale()
+        {
+            using (var form = new Form())
+            {
+                // 中心 (58, 58)、外周の半径 50
+                var chart = new CircleChart { Size = new Size(116, 116), MaxG = 2.0 };
+                form.Controls.Add(chart);
+                form.Show();
+                chart.SetContents(MakeChapters());
+                Color red = Color.FromArgb(255, Color.OrangeRed);
+
+                // 13 秒目(2 本目の 3 秒目)は前 1.0G、左右 -0.5G
+                chart.SetMarkerValue(13000, CommonConst.PlayStatus.Pause);
+                Assert.Equal(red, PixelAt(chart, 45, 33));
+                Assert.NotEqual(red, PixelAt(chart, 58, 58));
+
+                // 最大G 0.5 では外周上(長さ 1.118G を 0.5G に縮める)
+                chart.MaxG = 0.5;
+                Assert.Equal(red, PixelAt(chart, 35, 13));
+                Assert.NotEqual(red, PixelAt(chart, 45, 33));
+
+                chart.SetMarkerValue(12000, CommonConst.PlayStatus.Pause);
+                Assert.Equal(red, PixelAt(chart, 58, 58));
+                chart.SetContents(null);
+                Assert.NotEqual(red, PixelAt(chart, 58, 58));
+                form.Close();
             }
         }
 
