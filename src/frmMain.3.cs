@@ -1118,6 +1118,7 @@ namespace SportsDriveRecorder
 
                 // 取付方法から表示モードを決める(DEVICETYPEとDispModeの番号は位置でしか一致しないため明示的に変換する)
                 this.dispMode = (this.cardData.DeviceType == CommonConst.DEVICETYPE_SEPARATE) ? CommonConst.DispMode.Separate : CommonConst.DispMode.AllInOne;
+                this.UpdateDispMode();
 
                 this.UpdateRecList(this.cardData.TripList);
                 this.UpdateEventList(this.cardData.MoveProtectInfoList);
@@ -1125,7 +1126,6 @@ namespace SportsDriveRecorder
                 this.CreateMapChapterPoint();
                 this.cardData.StartCreateThumbnail();
 
-                this.UpdateDispMode();
                 return this.ChangeRecSelectRow(0, 0);
             }
             catch (Exception ex)
@@ -1224,13 +1224,14 @@ namespace SportsDriveRecorder
                     return false;
                 }
 
+                // チャプター一覧の選択処理がトリップの行を参照するため先に選択する
+                this.SelectGridRow(this.dgvRec, tripIndex);
                 this.tblChapter.Rows.Clear();
                 this.UpdateChapterList(trip, chapterIndex);
                 this.DrawPolyline(trip);
                 this.lineChart.SetContents(trip.ChapterDataList);
                 this.circleChart.SetContents(trip.ChapterDataList);
 
-                this.SelectGridRow(this.dgvRec, tripIndex);
                 this.webMapControl.ChangeActiveMarker(string.Format("{0}{1}_{2}", TABID_CHAPTER, tripIndex, chapterIndex));
 
                 this.playMoviePanel.Play();

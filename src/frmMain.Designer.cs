@@ -360,7 +360,7 @@ namespace SportsDriveRecorder
             // 
             this.pnlRight.Controls.AddRange(new System.Windows.Forms.Control[] { this.tabControl, this.pnlMap, this.pnlMapButton });
             this.pnlRight.Dock = System.Windows.Forms.DockStyle.Right;
-            this.pnlRight.Size = new System.Drawing.Size(330, 600);
+            this.pnlRight.Size = new System.Drawing.Size(350, 600);
             // 
             // tabControl
             // 
@@ -392,8 +392,7 @@ namespace SportsDriveRecorder
             this.dgvRec.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dgvRec.AutoGenerateColumns = false;
             this.dgvRec.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { this.colDgvRecThumb, this.colDgvRecDateString });
-            this.dgvRec.DataMember = "tblRec";
-            this.dgvRec.DataSource = this.dataSet;
+            this.dgvRec.DataSource = this.tblRec;
             this.dgvRec.AllowUserToAddRows = false;
             this.dgvRec.AllowUserToDeleteRows = false;
             this.dgvRec.ReadOnly = true;
@@ -421,8 +420,7 @@ namespace SportsDriveRecorder
             this.dgvChapter.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dgvChapter.AutoGenerateColumns = false;
             this.dgvChapter.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { this.colDgvChapterThumb, this.colDgvChapterDateString });
-            this.dgvChapter.DataMember = "tblChapter";
-            this.dgvChapter.DataSource = this.dataSet;
+            this.dgvChapter.DataSource = this.tblChapter;
             this.dgvChapter.AllowUserToAddRows = false;
             this.dgvChapter.AllowUserToDeleteRows = false;
             this.dgvChapter.ReadOnly = true;
@@ -450,8 +448,7 @@ namespace SportsDriveRecorder
             this.dgvEvent.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dgvEvent.AutoGenerateColumns = false;
             this.dgvEvent.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { this.colDgvEventThumb, this.colDgvEventDateString });
-            this.dgvEvent.DataMember = "tblEvent";
-            this.dgvEvent.DataSource = this.dataSet;
+            this.dgvEvent.DataSource = this.tblEvent;
             this.dgvEvent.AllowUserToAddRows = false;
             this.dgvEvent.AllowUserToDeleteRows = false;
             this.dgvEvent.ReadOnly = true;
@@ -479,8 +476,7 @@ namespace SportsDriveRecorder
             this.dgvSurveillance.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dgvSurveillance.AutoGenerateColumns = false;
             this.dgvSurveillance.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { this.colDgvSurveillanceThumb, this.colDgvSurveillanceDateString });
-            this.dgvSurveillance.DataMember = "tblSurveillance";
-            this.dgvSurveillance.DataSource = this.dataSet;
+            this.dgvSurveillance.DataSource = this.tblSurveillance;
             this.dgvSurveillance.AllowUserToAddRows = false;
             this.dgvSurveillance.AllowUserToDeleteRows = false;
             this.dgvSurveillance.ReadOnly = true;

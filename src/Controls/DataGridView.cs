@@ -25,5 +25,24 @@ namespace SportsDriveRecorder.Controls
         /// 前後の項目へ移る前に選択していた行
         /// </summary>
         public int BeforeRowIndex { get; set; }
+
+        /// <summary>
+        /// 画像が無いセルに表示する空の画像
+        /// </summary>
+        private static readonly Image EMPTY_IMAGE = new Bitmap(1, 1);
+
+        /// <summary>
+        /// 画像列の未設定(DBNull)のセルは画像なしで表示する
+        /// </summary>
+        /// <param name="e">イベント引数</param>
+        protected override void OnCellFormatting(System.Windows.Forms.DataGridViewCellFormattingEventArgs e)
+        {
+            if (e.Value == System.DBNull.Value && this.Columns[e.ColumnIndex] is System.Windows.Forms.DataGridViewImageColumn)
+            {
+                e.Value = EMPTY_IMAGE;
+                e.FormattingApplied = true;
+            }
+            base.OnCellFormatting(e);
+        }
     }
 }
