@@ -1,10 +1,93 @@
-// 仮宣言(issue 11 で置き換える)
-using System;
+using System.IO;
+using System.Windows.Forms;
+using SportsDriveRecorder.Const;
+using SportsDriveRecorder.Dialogs;
+using SportsDriveRecorder.Properties;
+using SportsDriveRecorder.Types;
 
 namespace SportsDriveRecorder
 {
-    public partial class frmMain
+    /// <summary>
+    /// メイン画面
+    /// </summary>
+    public partial class frmMain : Form
     {
-        private void EditSetting() { throw new NotImplementedException(); }
+        #region 本体設定
+        /// <summary>
+        /// 本体設定を編集する
+        /// </summary>
+        private void EditSetting()
+        {
+            string dirPath = GetSettingDirectory();
+            if (dirPath == null)
+            {
+                return;
+            }
+
+            SettingInfo settingInfo = LoadSettingInfo(dirPath);
+
+            using (SettingDialog dialog = new SettingDialog())
+            {
+                dialog.SettingInfo = settingInfo;
+                // The dialog writes the edited values into settingInfo only when OK is accepted.
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    SaveSettingInfo(dirPath, settingInfo);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 設定ファイルのフォルダを取得する(未設定なら選択させる)
+        /// </summary>
+        /// <returns>フォルダ(選択しなかった場合null)</returns>
+        private string GetSettingDirectory()
+        {
+            if (string.IsNullOrEmpty(Settings.Default.pathDirSetting))
+            {
+                if (this.folderBrowserDialog.ShowDialog(this) != DialogResult.OK)
+                {
+                    return null;
+                }
+                Settings.Default.pathDirSetting = this.folderBrowserDialog.SelectedPath;
+            }
+
+            return Settings.Default.pathDirSetting;
+        }
+
+        /// <summary>
+        /// フォルダの設定ファイルを読み込む
+        /// </summary>
+        /// <param name="dirPath">フォルダ</param>
+        /// <returns>設定情報</returns>
+        private SettingInfo LoadSettingInfo(string dirPath)
+        {
+            SettingInfo settingInfo = new SettingInfo();
+
+            // The recorder's own SETINF.DAT comes first; GROUP.DAT is the file this program wrote.
+            string readPath = Path.Combine(dirPath, CommonConst.FILE_NAME_SETTING_READ);
+            string writePath = Path.Combine(dirPath, CommonConst.FILE_NAME_SETTING_WRITE);
+            if (File.Exists(readPath))
+            {
+                settingInfo.Load_SETINF(readPath);
+            }
+            else if (File.Exists(writePath))
+            {
+                settingInfo.Load(writePath);
+            }
+
+            return settingInfo;
+        }
+
+        /// <summary>
+        /// 設定ファイル(GROUP.DAT)をフォルダに保存する
+        /// </summary>
+        /// <param name="dirPath">フォルダ</param>
+        /// <param name="settingInfo">設定情報</param>
+        private void SaveSettingInfo(string dirPath, SettingInfo settingInfo)
+        {
+            settingInfo.Save(Path.Combine(dirPath, CommonConst.FILE_NAME_SETTING_WRITE));
+        }
+        #endregion
     }
 }
