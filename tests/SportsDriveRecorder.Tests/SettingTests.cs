@@ -94,7 +94,8 @@ namespace SportsDriveRecorder.Tests
                     Assert.Equal(Rec(r[0], r[1], r.Skip(2).Take(5).ToArray()), r);
                 }
 
-                // SETINF.DAT がなければ GROUP.DAT、どちらもなければ新規
+                // SETINF.DAT が先、なければ GROUP.DAT、どちらもなければ新規
+                Assert.Equal(5, ((SettingInfo)Priv.Call(form, "LoadSettingInfo", dir)).GetBuzzAction());
                 File.Delete(setinf);
                 var back = (SettingInfo)Priv.Call(form, "LoadSettingInfo", dir);
                 Assert.Equal(info, back);
