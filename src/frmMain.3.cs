@@ -1235,6 +1235,7 @@ namespace SportsDriveRecorder
                 this.webMapControl.ChangeActiveMarker(string.Format("{0}{1}_{2}", TABID_CHAPTER, tripIndex, chapterIndex));
 
                 this.playMoviePanel.Play();
+                this.UpdateFormTitle();
                 return true;
             }
             finally
@@ -1317,6 +1318,7 @@ namespace SportsDriveRecorder
                 this.webMapControl.ChangeActiveMarker(tabId + index);
 
                 this.playMoviePanel.Play();
+                this.UpdateFormTitle();
                 return true;
             }
             finally
