@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.IO.Compression;
-using System.Linq;
-using System.Xml.Linq;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.IO.Compression;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Xml.Linq;
 using SportsDriveRecorder.Const;
 using SportsDriveRecorder.Types;
 using SportsDriveRecorder.Util;
@@ -46,8 +46,8 @@ namespace SportsDriveRecorder.Tests
             {
                 Assert.Equal(new Size(160, 120), image.Size);
             }
+            // 動画の終わりより後は画像ができない
             File.Delete(thumb);
-            Assert.False(File.Exists(thumb));
             Assert.False(new FfmpegUtil().CreateThumbnail(movie, thumb, 5000));
         }
 
