@@ -320,6 +320,9 @@ namespace SportsDriveRecorder
             // order affects docking layout.
             pnlCenter.Controls.Add(pnlPlayMoviePanel);
             pnlCenter.Controls.Add(pnlBottom);
+            // Mono's Controls.Add leaves a child that is already there in place, so the bottom bar is
+            // sent to the back explicitly to be docked before the player.
+            pnlBottom.SendToBack();
             playMoviePanel.OtherTooltip = null;
             btnFullScreen.Select();
             // The dialog is disposed and the reference cleared so the next click creates a new

@@ -12,6 +12,11 @@ namespace SportsDriveRecorder
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                // 一覧を先に空にして、コントロール破棄中の行選択イベントで閉じたカードを参照しない
+                this.dataSet.Clear();
+            }
             base.Dispose(disposing);
         }
 

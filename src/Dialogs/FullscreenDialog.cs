@@ -13,6 +13,8 @@ namespace SportsDriveRecorder.Dialogs
         public FullscreenDialog()
         {
             InitializeComponent();
+            // ウィンドウマネージャーが最大化しない環境でも画面全体を覆う
+            this.Bounds = Screen.PrimaryScreen.Bounds;
         }
     }
 }
