@@ -9,7 +9,7 @@ namespace SportsDriveRecorder.Controls
     /// <summary>
     /// アナログ速度計
     /// </summary>
-    public class SMeterAnalog : Control
+    public class SMeterAnalog : SMeterBase
     {
         #region private定数
 
@@ -25,82 +25,7 @@ namespace SportsDriveRecorder.Controls
 
         #endregion
 
-        #region private変数
-
-        /// <summary>
-        /// 表示中の速度(null は表示なし)
-        /// </summary>
-        private double? speed = null;
-
-        /// <summary>
-        /// 目標の速度
-        /// </summary>
-        private double targetSpeed = 0;
-
-        /// <summary>
-        /// 針のアニメーション用タイマー
-        /// </summary>
-        private Timer timer = new Timer();
-
-        #endregion
-
-        /// <summary>
-        /// コンストラクタ
-        /// </summary>
-        public SMeterAnalog()
-        {
-            this.SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
-            this.timer.Interval = 30;
-            this.timer.Tick += new EventHandler(this.timer_Tick);
-        }
-
-        #region publicメソッド
-
-        /// <summary>
-        /// 表示を消す
-        /// </summary>
-        public void ClearContents()
-        {
-            this.timer.Stop();
-            this.speed = null;
-            this.Invalidate();
-        }
-
-        /// <summary>
-        /// フレームの速度を表示する
-        /// </summary>
-        /// <param name="frame">フレーム</param>
-        /// <param name="isAnimation">針を徐々に動かすか</param>
-        public void SetContents(VideoFrame frame, bool isAnimation)
-        {
-            this.targetSpeed = frame.Sensor.Speed;
-            if (isAnimation && this.speed.HasValue)
-            {
-                this.timer.Start();
-                return;
-            }
-            this.timer.Stop();
-            this.speed = this.targetSpeed;
-            this.Invalidate();
-        }
-
-        #endregion
-
         #region イベント
-
-        /// <summary>
-        /// 針を目標へ近づける
-        /// </summary>
-        private void timer_Tick(object sender, EventArgs e)
-        {
-            double diff = this.targetSpeed - this.speed.Value;
-            this.speed = Math.Abs(diff) < 0.5 ? this.targetSpeed : this.speed + diff / 3;
-            if (this.speed == this.targetSpeed)
-            {
-                this.timer.Stop();
-            }
-            this.Invalidate();
-        }
 
         protected override void OnPaint(PaintEventArgs e)
         {
@@ -127,23 +52,14 @@ namespace SportsDriveRecorder.Controls
                 }
                 TextRenderer.DrawText(g, "km/h", font, new Point((int)c.X - 12, (int)(c.Y + r / 2)), this.ForeColor);
             }
-            if (this.speed.HasValue)
+            if (this.Speed.HasValue)
             {
                 using (var pen = new Pen(Color.OrangeRed, 3))
                 {
-                    g.DrawLine(pen, c, this.GetPoint(c, r - 10, Math.Min(this.speed.Value, MAX_SPEED)));
+                    g.DrawLine(pen, c, this.GetPoint(c, r - 10, Math.Min(this.Speed.Value, MAX_SPEED)));
                 }
                 g.FillEllipse(Brushes.OrangeRed, c.X - 5, c.Y - 5, 10, 10);
             }
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                this.timer.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         #endregion

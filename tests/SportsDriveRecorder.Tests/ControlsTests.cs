@@ -137,27 +137,27 @@ namespace SportsDriveRecorder.Tests
                 var digital = new SMeterDigital();
                 form.Controls.AddRange(new Control[] { analog, digital });
                 form.Show();
-                Assert.Null(Priv.Get<double?>(analog, "speed"));
+                Assert.Null(Priv.Get<double?>(analog, "Speed"));
                 Assert.Equal("---", digital.Text);
 
                 // 表示なしからはアニメーションせずにすぐ出す
                 analog.SetContents(frame, true);
                 digital.SetContents(frame, true);
-                Assert.Equal(57.4, Priv.Get<double?>(analog, "speed"));
+                Assert.Equal(57.4, Priv.Get<double?>(analog, "Speed"));
                 Assert.Equal("57", digital.Text);
 
                 // 表示中はアニメーションで近づく
                 frame.Sensor.Speed = 100;
                 analog.SetContents(frame, true);
                 digital.SetContents(frame, true);
-                Assert.Equal(57.4, Priv.Get<double?>(analog, "speed"));
+                Assert.Equal(57.4, Priv.Get<double?>(analog, "Speed"));
                 Assert.Equal("57", digital.Text);
-                for (int i = 0; i < 100 && Priv.Get<double?>(analog, "speed") != 100; i++)
+                for (int i = 0; i < 100 && Priv.Get<double?>(analog, "Speed") != 100; i++)
                 {
                     Thread.Sleep(20);
                     Application.DoEvents();
                 }
-                Assert.Equal(100, Priv.Get<double?>(analog, "speed"));
+                Assert.Equal(100, Priv.Get<double?>(analog, "Speed"));
                 Assert.Equal("100", digital.Text);
 
                 frame.Sensor.Speed = 30;
@@ -166,7 +166,7 @@ namespace SportsDriveRecorder.Tests
 
                 analog.ClearContents();
                 digital.ClearContents();
-                Assert.Null(Priv.Get<double?>(analog, "speed"));
+                Assert.Null(Priv.Get<double?>(analog, "Speed"));
                 Assert.Equal("---", digital.Text);
                 form.Close();
             }
