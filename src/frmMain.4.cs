@@ -38,19 +38,21 @@ namespace SportsDriveRecorder
         }
 
         /// <summary>
-        /// 設定ファイルのフォルダを取得する(未設定なら選択させる)
+        /// 設定ファイルのフォルダを選択させる(前回のフォルダを初期選択)
         /// </summary>
         /// <returns>フォルダ(選択しなかった場合null)</returns>
         private string GetSettingDirectory()
         {
-            if (string.IsNullOrEmpty(Settings.Default.pathDirSetting))
+            this.folderBrowserDialog.Description = "本体設定のフォルダを選択してください。";
+            this.folderBrowserDialog.SelectedPath = Settings.Default.pathDirSetting;
+            DialogResult result = this.folderBrowserDialog.ShowDialog(this);
+            // バックアップ先の選択と共用のため説明を戻す
+            this.folderBrowserDialog.Description = string.Empty;
+            if (result != DialogResult.OK)
             {
-                if (this.folderBrowserDialog.ShowDialog(this) != DialogResult.OK)
-                {
-                    return null;
-                }
-                Settings.Default.pathDirSetting = this.folderBrowserDialog.SelectedPath;
+                return null;
             }
+            Settings.Default.pathDirSetting = this.folderBrowserDialog.SelectedPath;
 
             return Settings.Default.pathDirSetting;
         }
@@ -64,16 +66,16 @@ namespace SportsDriveRecorder
         {
             SettingInfo settingInfo = new SettingInfo();
 
-            // The recorder's own SETINF.DAT comes first; GROUP.DAT is the file this program wrote.
+            // GROUP.DAT (本体に渡すためにこのプログラムが書いた設定)が先、なければ本体の SETINF.DAT
             string readPath = Path.Combine(dirPath, CommonConst.FILE_NAME_SETTING_READ);
             string writePath = Path.Combine(dirPath, CommonConst.FILE_NAME_SETTING_WRITE);
-            if (File.Exists(readPath))
-            {
-                settingInfo.Load_SETINF(readPath);
-            }
-            else if (File.Exists(writePath))
+            if (File.Exists(writePath))
             {
                 settingInfo.Load(writePath);
+            }
+            else if (File.Exists(readPath))
+            {
+                settingInfo.Load_SETINF(readPath);
             }
 
             return settingInfo;

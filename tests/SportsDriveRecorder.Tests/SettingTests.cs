@@ -94,9 +94,7 @@ namespace SportsDriveRecorder.Tests
                     Assert.Equal(Rec(r[0], r[1], r.Skip(2).Take(5).ToArray()), r);
                 }
 
-                // SETINF.DAT が先、なければ GROUP.DAT、どちらもなければ新規
-                Assert.Equal(5, ((SettingInfo)Priv.Call(form, "LoadSettingInfo", dir)).GetBuzzAction());
-                File.Delete(setinf);
+                // 二度目の編集は保存した GROUP.DAT の値、なければ SETINF.DAT、どちらもなければ新規
                 var back = (SettingInfo)Priv.Call(form, "LoadSettingInfo", dir);
                 Assert.Equal(info, back);
                 Assert.Equal(info.GetHashCode(), back.GetHashCode());
@@ -104,9 +102,42 @@ namespace SportsDriveRecorder.Tests
                 Assert.Null(back.GetBuzzOperation());
                 Assert.Null(back.GetPowerOff());
                 File.Delete(group);
+                Assert.Equal(5, ((SettingInfo)Priv.Call(form, "LoadSettingInfo", dir)).GetBuzzAction());
+                File.Delete(setinf);
                 Assert.Equal(new SettingInfo(), Priv.Call(form, "LoadSettingInfo", dir));
             }
             Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void TheFolderIsAskedEachTime()
+        {
+            string first = CardBuilder.NewDir(), second = CardBuilder.NewDir();
+            using (var form = new frmMain())
+            {
+                form.Show();
+                var dialog = Priv.Get<FolderBrowserDialog>(form, "folderBrowserDialog");
+                Properties.Settings.Default.pathDirSetting = first;
+                // フォルダ選択画面は毎回出る: 前回のフォルダを初期選択し、second を選んで OK、次はキャンセル
+                foreach (string choice in new[] { second, null })
+                {
+                    string before = Properties.Settings.Default.pathDirSetting, preselected = null;
+                    var timer = new Timer { Interval = 200 };
+                    timer.Tick += (s, e) =>
+                    {
+                        timer.Stop();
+                        preselected = dialog.SelectedPath;
+                        Form shown = Application.OpenForms[Application.OpenForms.Count - 1];
+                        dialog.SelectedPath = choice ?? first;
+                        (choice == null ? shown.CancelButton : shown.AcceptButton).PerformClick();
+                    };
+                    timer.Start();
+                    Assert.Equal(choice, Priv.Call(form, "GetSettingDirectory"));
+                    Assert.Equal(before, preselected);
+                    Assert.Equal(second, Properties.Settings.Default.pathDirSetting);
+                }
+                form.Close();
+            }
         }
 
         [Theory]
