@@ -801,6 +801,28 @@ namespace SportsDriveRecorder
             }
         }
 
+        /// <summary>
+        /// イベント一覧の日時の欄に検知種別のラベルを描く
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void dgvEvent_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.ColumnIndex != colDgvEventDateString.Index)
+                return;
+
+            Types.MoveProtectInfo mpi = (Types.MoveProtectInfo)((DataRowView)dgvEvent.Rows[e.RowIndex].DataBoundItem).Row[colEventMoveProtectInfo];
+            string text = TXT_EVENT_NON;
+            if (mpi.Detect == Types.MoveProtectInfo.DetectStatus.GSENSOR)
+                text = TXT_EVENT_G;
+            else if (mpi.Detect == Types.MoveProtectInfo.DetectStatus.EXTSW)
+                text = TXT_EVENT_SW;
+
+            e.Paint(e.CellBounds, DataGridViewPaintParts.All);
+            TextRenderer.DrawText(e.Graphics, text, fontEventDetectType, Rectangle.Inflate(e.CellBounds, -4, -4), e.CellStyle.ForeColor, TextFormatFlags.Right | TextFormatFlags.Top);
+            e.Handled = true;
+        }
+
         private void dgvSurveillance_SelectionChanged(object sender, EventArgs e)
         {
             try

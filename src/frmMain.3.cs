@@ -1122,7 +1122,8 @@ namespace SportsDriveRecorder
 
                 this.UpdateRecList(this.cardData.TripList);
                 this.UpdateEventList(this.cardData.MoveProtectInfoList);
-                this.UpdateSurveillanceList(this.cardData.MoveProtectInfoList);
+                // 防犯の一覧と地図のマーカーは防犯タブを表示する分割モードだけ
+                this.UpdateSurveillanceList((this.dispMode == CommonConst.DispMode.Separate) ? this.cardData.MoveProtectInfoList : null);
                 this.CreateMapChapterPoint();
                 this.cardData.StartCreateThumbnail();
 
@@ -1328,10 +1329,17 @@ namespace SportsDriveRecorder
         }
 
         /// <summary>
-        /// 一覧の行を選択する
+        /// 一覧の行を選択し、他の一覧の選択を外す(選択の残った行も選び直せるように)
         /// </summary>
         private void SelectGridRow(SportsDriveRecorder.Controls.DataGridView dgv, int index)
         {
+            foreach (SportsDriveRecorder.Controls.DataGridView other in new[] { this.dgvRec, this.dgvEvent, this.dgvSurveillance })
+            {
+                if (other != dgv)
+                {
+                    other.ClearSelection();
+                }
+            }
             if (!dgv.Rows[index].Selected)
             {
                 dgv.CurrentCell = dgv.Rows[index].Cells[0];

@@ -32,6 +32,45 @@ namespace SportsDriveRecorder.Controls
         private static readonly Image EMPTY_IMAGE = new Bitmap(1, 1);
 
         /// <summary>
+        /// ハンドル作成中(表示時の結び付け直しによる選択は利用者の選択ではない)
+        /// </summary>
+        private bool isCreatingHandle;
+
+        /// <summary>
+        /// 初めて表示する時に結び付け直して行を選ぶが、その選択は知らせず、選択が無かったなら外したままにする
+        /// </summary>
+        /// <param name="e">イベント引数</param>
+        protected override void OnHandleCreated(System.EventArgs e)
+        {
+            bool isSelected = (this.SelectedRows.Count > 0);
+            this.isCreatingHandle = true;
+            try
+            {
+                base.OnHandleCreated(e);
+                if (!isSelected)
+                {
+                    this.ClearSelection();
+                }
+            }
+            finally
+            {
+                this.isCreatingHandle = false;
+            }
+        }
+
+        /// <summary>
+        /// ハンドル作成中の選択の変化は知らせない
+        /// </summary>
+        /// <param name="e">イベント引数</param>
+        protected override void OnSelectionChanged(System.EventArgs e)
+        {
+            if (!this.isCreatingHandle)
+            {
+                base.OnSelectionChanged(e);
+            }
+        }
+
+        /// <summary>
         /// 画像列の未設定(DBNull)のセルは画像なしで表示する
         /// </summary>
         /// <param name="e">イベント引数</param>

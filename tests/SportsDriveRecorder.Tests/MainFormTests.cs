@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using SportsDriveRecorder.Const;
 using SportsDriveRecorder.Controls;
@@ -88,6 +89,80 @@ namespace SportsDriveRecorder.Tests
                 Priv.Call(form, "btnMaxG_Click", null, EventArgs.Empty);
                 Assert.Equal(0.5, chart.MaxG);
                 Assert.Throws<ArgumentOutOfRangeException>(() => Priv.Call(form, "GetMaxGImage", 1.2, null, null));
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ShowingATabLeavesThePlayerAlone()
+        {
+            DateTime t0 = new DateTime(2026, 5, 1, 10, 0, 0);
+            string root = CardBuilder.MakeCard(new[] { t0, t0.AddSeconds(10) }, 10, 1000, 1,
+                CardBuilder.Record(t0.AddSeconds(15), 1), CardBuilder.Record(t0.AddSeconds(17), 3));
+            using (var form = new frmMain())
+            {
+                form.Show();
+                Application.DoEvents();
+                var player = Priv.Get<PlayMoviePanel>(form, "playMoviePanel");
+                var tabs = Priv.Get<System.Windows.Forms.TabControl>(form, "tabControl");
+                Assert.True((bool)Priv.Call(form, "ReadFile", Path.Combine(root, "MOVE")));
+                player.Pause();
+                player.Value = 7000;
+
+                // 初めて表示する一覧が先頭行を選んでも、読み込みも移動もしない
+                foreach (string tab in new[] { "tabChapter", "tabEvent", "tabSurveillance" })
+                {
+                    tabs.SelectedTab = Priv.Get<TabPage>(form, tab);
+                    Application.DoEvents();
+                    Assert.Equal(CommonConst.PlayType.Movie, player.PlayType);
+                    Assert.Equal(7000, player.Value);
+                }
+                Assert.Empty(Priv.Get<SportsDriveRecorder.Controls.DataGridView>(form, "dgvEvent").SelectedRows);
+                Priv.Call(form, "CloseFile");
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void ARowLeftHighlightedCanBeChosenAgain()
+        {
+            DateTime t0 = new DateTime(2026, 5, 1, 10, 0, 0);
+            string root = CardBuilder.MakeCard(new[] { t0 }, 10, 1000, 1, CardBuilder.Record(t0.AddSeconds(5), 2));
+            using (var form = new frmMain())
+            {
+                form.Show();
+                Application.DoEvents();
+                var player = Priv.Get<PlayMoviePanel>(form, "playMoviePanel");
+                var dgvRec = Priv.Get<SportsDriveRecorder.Controls.DataGridView>(form, "dgvRec");
+                Assert.True((bool)Priv.Call(form, "ReadFile", Path.Combine(root, "MOVE")));
+                Assert.True((bool)Priv.Call(form, "ChangeEventSelectRow", 0));
+                Assert.False(dgvRec.Rows[0].Selected);
+
+                // 利用者がトリップの行を選ぶ
+                dgvRec.Rows[0].Selected = true;
+                Assert.Equal(CommonConst.PlayType.Movie, player.PlayType);
+                Assert.Empty(Priv.Get<SportsDriveRecorder.Controls.DataGridView>(form, "dgvEvent").SelectedRows);
+                Priv.Call(form, "CloseFile");
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void AnAllInOneCardHasNoSurveillance()
+        {
+            DateTime t0 = new DateTime(2026, 5, 1, 10, 0, 0);
+            string root = CardBuilder.MakeCard(new[] { t0 }, 10, 1000, 0,
+                CardBuilder.Record(t0.AddSeconds(3), 1), CardBuilder.Record(t0.AddSeconds(5), 3));
+            using (var form = new frmMain())
+            {
+                form.Show();
+                Assert.True((bool)Priv.Call(form, "ReadFile", Path.Combine(root, "MOVE")));
+                Assert.Equal(CommonConst.DispMode.AllInOne, Priv.Get<CommonConst.DispMode>(form, "dispMode"));
+                Assert.Equal(new[] { 1, 0 }, new[] { Rows(form, "tblEvent"), Rows(form, "tblSurveillance") });
+                var markers = Priv.Get<System.Collections.IList>(Priv.Get<WebMapControl.WebMapControl>(form, "webMapControl"), "markers");
+                Assert.DoesNotContain(markers.Cast<object>(), m => Priv.Get<MapEventArgs>(m, "Args").Marker == MarkerType.SURVEILLANCE);
+                Assert.Contains(markers.Cast<object>(), m => Priv.Get<MapEventArgs>(m, "Args").Marker == MarkerType.EVENT);
+                Priv.Call(form, "CloseFile");
                 form.Close();
             }
         }
