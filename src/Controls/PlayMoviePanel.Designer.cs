@@ -42,6 +42,7 @@ namespace SportsDriveRecorder.Controls
             this.pnlVideo.BackColor = System.Drawing.Color.Black;
             this.pnlVideo.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlVideo.Paint += new System.Windows.Forms.PaintEventHandler(this.pnlVideo_Paint);
+            this.pnlVideo.Resize += new System.EventHandler(this.pnlVideo_Resize);
             // 
             // pnlControl
             // 

@@ -134,6 +134,16 @@ namespace SportsDriveRecorder.Controls
         private IMediaPosition mediaPosition;
 
         /// <summary>
+        /// 映像の描画(VMR9 のウィンドウレス制御)
+        /// </summary>
+        private IVMRWindowlessControl9 windowlessControl;
+
+        /// <summary>
+        /// 拡大倍率
+        /// </summary>
+        private double scale = 1;
+
+        /// <summary>
         /// 全画面表示中のツールチップ
         /// </summary>
         private ToolTip otherTooltip;
@@ -352,13 +362,14 @@ namespace SportsDriveRecorder.Controls
             this.graphBuilder = null;
             this.mediaControl = null;
             this.mediaPosition = null;
+            this.windowlessControl = null;
             this.chapterDataList = new List<ChapterData>();
             this.chapterStarts = new int[1];
             this.value = this.minValue = this.maxValue = this.currentIndex = 0;
             this.playStatus = CommonConst.PlayStatus.Stop;
             this.isPlayed = false;
             this.selectFrame = false;
-            this.isZoom = false;
+            this.ResetScale();
             this.trackBar.Minimum = this.trackBar.Maximum = 0;
             this.UpdateControls();
         }
@@ -421,8 +432,25 @@ namespace SportsDriveRecorder.Controls
             if (this.isZoom)
             {
                 this.isZoom = false;
+                this.UpdateVideoPosition();
                 ChangeZoomState?.Invoke(this, EventArgs.Empty);
             }
+        }
+
+        /// <summary>
+        /// 拡大する(1 以下は拡大を解除する)
+        /// </summary>
+        public void SetScale(double scale)
+        {
+            if (scale <= 1)
+            {
+                this.ResetScale();
+                return;
+            }
+            this.scale = scale;
+            this.isZoom = true;
+            this.UpdateVideoPosition();
+            ChangeZoomState?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -447,7 +475,12 @@ namespace SportsDriveRecorder.Controls
         private bool Render(int index)
         {
             IGraphBuilder graph = (IGraphBuilder)new FilterGraph();
-            DsError.ThrowExceptionForHR(graph.AddFilter((IBaseFilter)new VideoMixingRenderer9(), "VMR9"));
+            IBaseFilter vmr = (IBaseFilter)new VideoMixingRenderer9();
+            DsError.ThrowExceptionForHR(graph.AddFilter(vmr, "VMR9"));
+            // 映像パネルに描画させる
+            DsError.ThrowExceptionForHR(((IVMRFilterConfig9)vmr).SetRenderingMode(VMR9Mode.Windowless));
+            IVMRWindowlessControl9 windowless = (IVMRWindowlessControl9)vmr;
+            DsError.ThrowExceptionForHR(windowless.SetVideoClippingWindow(this.pnlVideo.Handle));
             if (graph.RenderFile(this.chapterDataList[index].PathMp4, null) < 0)
             {
                 this.Close();
@@ -461,6 +494,8 @@ namespace SportsDriveRecorder.Controls
             this.graphBuilder = graph;
             this.mediaControl = (IMediaControl)graph;
             this.mediaPosition = (IMediaPosition)graph;
+            this.windowlessControl = windowless;
+            this.UpdateVideoPosition();
             this.currentIndex = index;
             if (this.playStatus == CommonConst.PlayStatus.Play)
             {
@@ -504,6 +539,25 @@ namespace SportsDriveRecorder.Controls
                 IndexChanged?.Invoke(this, EventArgs.Empty);
             }
             (isUser ? UserValueChanged : ValueChanged)?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// 映像の切り出し元(拡大中は中央の 1/倍率)と描画先(映像パネル全体)を設定する
+        /// </summary>
+        private void UpdateVideoPosition()
+        {
+            if (this.windowlessControl == null)
+            {
+                return;
+            }
+            int width, height, arWidth, arHeight;
+            this.windowlessControl.GetNativeVideoSize(out width, out height, out arWidth, out arHeight);
+            double scale = this.isZoom ? this.scale : 1;
+            int w = (int)(width / scale);
+            int h = (int)(height / scale);
+            Rectangle dst = this.pnlVideo.ClientRectangle;
+            this.windowlessControl.SetVideoPosition(new DsRect((width - w) / 2, (height - h) / 2, (width - w) / 2 + w, (height - h) / 2 + h),
+                new DsRect(dst.Left, dst.Top, dst.Right, dst.Bottom));
         }
 
         /// <summary>
@@ -618,9 +672,17 @@ namespace SportsDriveRecorder.Controls
         {
             if (this.IsFilter)
             {
+                IntPtr hdc = e.Graphics.GetHdc();
+                this.windowlessControl.RepaintVideo(this.pnlVideo.Handle, hdc);
+                e.Graphics.ReleaseHdc(hdc);
                 TextRenderer.DrawText(e.Graphics, Path.GetFileName(this.CurrentChapterData.PathMp4) + "\n" + this.ToString(),
                     this.Font, this.pnlVideo.ClientRectangle, Color.Gray, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
             }
+        }
+
+        private void pnlVideo_Resize(object sender, EventArgs e)
+        {
+            this.UpdateVideoPosition();
         }
 
         #endregion
