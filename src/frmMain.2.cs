@@ -641,6 +641,138 @@ namespace SportsDriveRecorder
         }
 
         /// <summary>
+        /// 計測ボタンクリック時の処理
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void btnStopWatch_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // 押下中だけストップウォッチを表示する
+                stopWatchDialog.Visible = btnStopWatch.Checked;
+            }
+            catch (Exception ex)
+            {
+                var log = new DataLibrary.Util.Loggers();
+                log.Warn($"{GetMethodName()} 警告内容:{ex.Message}");
+                log.Debug(ex);
+                MessageBox.Show(ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+        }
+
+        /// <summary>
+        /// ズームボタンクリック時の処理
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void btnZoom_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // 押下状態は拡大中かどうかのまま、倍率の一覧を表示/非表示にする
+                btnZoom.Checked = playMoviePanel.IsZoom();
+                cmbZoom.Visible = !cmbZoom.Visible;
+            }
+            catch (Exception ex)
+            {
+                var log = new DataLibrary.Util.Loggers();
+                log.Warn($"{GetMethodName()} 警告内容:{ex.Message}");
+                log.Debug(ex);
+                MessageBox.Show(ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+        }
+
+        /// <summary>
+        /// ズーム倍率を選んだ時の処理
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void cmbZoom_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            try
+            {
+                cmbZoom.Visible = false;
+                playMoviePanel.SetScale((double)cmbZoom.SelectedValue);
+            }
+            catch (Exception ex)
+            {
+                var log = new DataLibrary.Util.Loggers();
+                log.Warn($"{GetMethodName()} 警告内容:{ex.Message}");
+                log.Debug(ex);
+                MessageBox.Show(ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+        }
+
+        /// <summary>
+        /// ズーム倍率の一覧の描画
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void cmbZoom_DrawItem(object sender, DrawItemEventArgs e)
+        {
+            try
+            {
+                if (e.Index < 0) return;
+                e.DrawBackground();
+                e.Graphics.DrawImage(Properties.Resources.button_zoom_10, e.Bounds.Location);
+                TextRenderer.DrawText(e.Graphics, (string)((DataRowView)cmbZoom.Items[e.Index])["NAME"], e.Font, e.Bounds, e.ForeColor,
+                    TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+            }
+            catch (Exception ex)
+            {
+                var log = new DataLibrary.Util.Loggers();
+                log.Warn($"{GetMethodName()} 警告内容:{ex.Message}");
+                log.Debug(ex);
+                MessageBox.Show(ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+        }
+
+        /// <summary>
+        /// Gボタンクリック時の処理
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void btnCircleChart_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // 押下状態を設定に保存し、Gメーターを表示/非表示にする
+                Properties.Settings.Default.dispCircleChart = btnCircleChart.Checked;
+                pnlCircleChart.Visible = btnCircleChart.Checked;
+            }
+            catch (Exception ex)
+            {
+                var log = new DataLibrary.Util.Loggers();
+                log.Warn($"{GetMethodName()} 警告内容:{ex.Message}");
+                log.Debug(ex);
+                MessageBox.Show(ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+        }
+
+        /// <summary>
+        /// 速度ボタンクリック時の処理
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void btnSpeed_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // 押下状態を設定に保存し、スピードメーターを表示/非表示にする
+                Properties.Settings.Default.dispSpeed = btnSpeed.Checked;
+                pnlSpeed.Visible = btnSpeed.Checked;
+            }
+            catch (Exception ex)
+            {
+                var log = new DataLibrary.Util.Loggers();
+                log.Warn($"{GetMethodName()} 警告内容:{ex.Message}");
+                log.Debug(ex);
+                MessageBox.Show(ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+        }
+
+        /// <summary>
         /// テーブル行表示時の処理
         /// </summary>
         /// <param name="sender"></param>

@@ -363,6 +363,7 @@ namespace SportsDriveRecorder
                 if (this.playMoviePanel.PlayStatus == CommonConst.PlayStatus.Stop)
                 {
                     this.stopWatchDialog.Hide();
+                    this.btnStopWatch.Checked = false;
                 }
             }
             

@@ -206,6 +206,7 @@ namespace SportsDriveRecorder
             this.btnZoom.Dock = System.Windows.Forms.DockStyle.Left;
             this.btnZoom.Size = new System.Drawing.Size(60, 50);
             this.btnZoom.Text = "ズーム";
+            this.btnZoom.Click += new System.EventHandler(this.btnZoom_Click);
             // 
             // btnCut
             // 
@@ -218,6 +219,7 @@ namespace SportsDriveRecorder
             this.btnStopWatch.Dock = System.Windows.Forms.DockStyle.Left;
             this.btnStopWatch.Size = new System.Drawing.Size(60, 50);
             this.btnStopWatch.Text = "計測";
+            this.btnStopWatch.Click += new System.EventHandler(this.btnStopWatch_Click);
             // 
             // btnGoogleEarth
             // 
@@ -241,6 +243,8 @@ namespace SportsDriveRecorder
             this.cmbZoom.Size = new System.Drawing.Size(90, 24);
             this.cmbZoom.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmbZoom.Visible = false;
+            this.cmbZoom.SelectionChangeCommitted += new System.EventHandler(this.cmbZoom_SelectionChangeCommitted);
+            this.cmbZoom.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.cmbZoom_DrawItem);
             // 
             // pctGps
             // 
@@ -354,12 +358,14 @@ namespace SportsDriveRecorder
             this.btnSpeed.Dock = System.Windows.Forms.DockStyle.Right;
             this.btnSpeed.Size = new System.Drawing.Size(100, 30);
             this.btnSpeed.Text = "速度";
+            this.btnSpeed.Click += new System.EventHandler(this.btnSpeed_Click);
             // 
             // btnCircleChart
             // 
             this.btnCircleChart.Dock = System.Windows.Forms.DockStyle.Right;
             this.btnCircleChart.Size = new System.Drawing.Size(100, 30);
             this.btnCircleChart.Text = "G";
+            this.btnCircleChart.Click += new System.EventHandler(this.btnCircleChart_Click);
             // 
             // pnlRight
             // 
