@@ -894,5 +894,151 @@ namespace SportsDriveRecorder
                 MessageBox.Show(ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
+
+        /// <summary>
+        /// 静止画ボタン押下時の処理
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void btnSnapShot_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                MessageBox.Show("静止画を保存しました。\r\n" + SaveSnapShot(), Const.CommonConst.APP_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+            catch (Exception ex)
+            {
+                var log = new DataLibrary.Util.Loggers();
+                log.Warn($"{GetMethodName()} 警告内容:{ex.Message}");
+                log.Debug(ex);
+                MessageBox.Show(ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+        }
+
+        /// <summary>
+        /// 再生位置の画像を静止画フォルダに保存する
+        /// </summary>
+        /// <returns>保存したファイルのパス</returns>
+        private string SaveSnapShot()
+        {
+            // 再生位置のチャプターとチャプター内の時間
+            int time = playMoviePanel.Value;
+            Types.ChapterData chapterData = playMoviePanel.ChapterDataList[Util.PictureDataUtil.GetChapterIndex(playMoviePanel.ChapterDataList, ref time)];
+
+            // フレームの時刻をファイル名にする
+            string dirPath = Properties.Settings.Default.pathDirSnapShot;
+            Directory.CreateDirectory(dirPath);
+            string path = Path.Combine(dirPath, Util.PictureDataUtil.GetCameraFrame(playMoviePanel.ChapterDataList, playMoviePanel.Value).Time.ToString("yyyyMMddHHmmssff") + ".jpg");
+            if (!new Util.FfmpegUtil().CreateSnapShot(chapterData.PathMp4, path, time))
+            {
+                throw new IOException("静止画を保存できません。");
+            }
+            return path;
+        }
+
+        /// <summary>
+        /// 切出しボタン押下時の処理(1回目で範囲の開始、2回目で切り出し)
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void btnCut_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (!playMoviePanel.SelectFrame)
+                {
+                    playMoviePanel.SelectFrame = true;
+                    UpdateTopButtons();
+                    UpdateDateTimeLabel();
+                    return;
+                }
+
+                // 範囲指定を終えてから切り出す
+                int start = Math.Min(playMoviePanel.SelectStartSumFrameTS, playMoviePanel.Value);
+                int end = Math.Max(playMoviePanel.SelectStartSumFrameTS, playMoviePanel.Value);
+                playMoviePanel.SelectFrame = false;
+                UpdateTopButtons();
+                UpdateDateTimeLabel();
+
+                if (end - start < Const.CommonConst.MIN_CUTMOVIE || end - start > Const.CommonConst.MAX_CUTMOVIE)
+                {
+                    MessageBox.Show(string.Format("切り出す範囲は{0}秒以上{1}分以下にしてください。", Const.CommonConst.MIN_CUTMOVIE / 1000, Const.CommonConst.MAX_CUTMOVIE / 60000),
+                        "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                MessageBox.Show("動画を切り出しました。\r\n" + CutMovie(start, end), Const.CommonConst.APP_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+            catch (Exception ex)
+            {
+                var log = new DataLibrary.Util.Loggers();
+                log.Warn($"{GetMethodName()} 警告内容:{ex.Message}");
+                log.Debug(ex);
+                MessageBox.Show(ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+        }
+
+        /// <summary>
+        /// 読み込んだ録画の通し時間 start～end(ms) を1つの MP4 にして切出しフォルダに保存する
+        /// </summary>
+        /// <returns>保存したファイルのパス</returns>
+        private string CutMovie(int start, int end)
+        {
+            // 範囲がかかるチャプター
+            List<Types.ChapterData> list = playMoviePanel.ChapterDataList;
+            int offset = start, last = end - 1;
+            int first = Util.PictureDataUtil.GetChapterIndex(list, ref offset);
+            int count = Util.PictureDataUtil.GetChapterIndex(list, ref last) - first + 1;
+
+            // 録画と同じく開始時刻をファイル名にし、パソコン上のファイルとして開けるようにフレームを付ける
+            string dirPath = Properties.Settings.Default.pathDirCut;
+            Directory.CreateDirectory(dirPath);
+            string path = Path.Combine(dirPath, "m" + Util.PictureDataUtil.GetCameraFrame(list, start).Time.ToString("yyyyMMddHHmmssff") + Util.FileUtil.EXTENSION_MP4);
+            if (!ffmpegMovieCut.CutMovie(list.GetRange(first, count).Select(chapterData => chapterData.PathMp4), path, offset, end - start))
+            {
+                throw new IOException("動画を切り出せません。");
+            }
+            Util.PictureDataUtil.AppendFrames(path, list, start, end);
+            return path;
+        }
+
+        /// <summary>
+        /// 保存ボタン・メニュー押下時の処理
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void btnFileSave_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // 前回のフォルダ(ファイルの場合はそのフォルダ)から選ぶ
+                string path = Properties.Settings.Default.pathFilePC;
+                folderBrowserDialog.SelectedPath = Directory.Exists(path) ? path : Path.GetDirectoryName(path);
+                if (folderBrowserDialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    Properties.Settings.Default.pathFilePC = folderBrowserDialog.SelectedPath;
+                    SaveFile(folderBrowserDialog.SelectedPath);
+                    MessageBox.Show("保存しました。\r\n" + folderBrowserDialog.SelectedPath, Const.CommonConst.APP_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
+            }
+            catch (Exception ex)
+            {
+                var log = new DataLibrary.Util.Loggers();
+                log.Warn($"{GetMethodName()} 警告内容:{ex.Message}");
+                log.Debug(ex);
+                MessageBox.Show(ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+        }
+
+        /// <summary>
+        /// 読み込んだ録画をフォルダにコピーする
+        /// </summary>
+        /// <param name="dirPath">コピー先フォルダ</param>
+        private void SaveFile(string dirPath)
+        {
+            foreach (Types.ChapterData chapterData in playMoviePanel.ChapterDataList)
+            {
+                File.Copy(chapterData.PathMp4, Path.Combine(dirPath, Path.GetFileName(chapterData.PathMp4)), true);
+            }
+        }
     }
 }

@@ -136,6 +136,7 @@ namespace SportsDriveRecorder
             // 
             this.tsmiFileSave.Text = "保存(&S)";
             this.tsmiFileSave.Enabled = false;
+            this.tsmiFileSave.Click += new System.EventHandler(this.btnFileSave_Click);
             // 
             // tsmiFileExit
             // 
@@ -187,6 +188,7 @@ namespace SportsDriveRecorder
             this.btnFileSave.Size = new System.Drawing.Size(60, 50);
             this.btnFileSave.Text = "保存";
             this.btnFileSave.Enabled = false;
+            this.btnFileSave.Click += new System.EventHandler(this.btnFileSave_Click);
             // 
             // btnSetting
             // 
@@ -200,6 +202,7 @@ namespace SportsDriveRecorder
             this.btnSnapShot.Dock = System.Windows.Forms.DockStyle.Left;
             this.btnSnapShot.Size = new System.Drawing.Size(60, 50);
             this.btnSnapShot.Text = "静止画";
+            this.btnSnapShot.Click += new System.EventHandler(this.btnSnapShot_Click);
             // 
             // btnZoom
             // 
@@ -212,6 +215,7 @@ namespace SportsDriveRecorder
             this.btnCut.Dock = System.Windows.Forms.DockStyle.Left;
             this.btnCut.Size = new System.Drawing.Size(60, 50);
             this.btnCut.Text = "切出し";
+            this.btnCut.Click += new System.EventHandler(this.btnCut_Click);
             // 
             // btnStopWatch
             // 
