@@ -171,7 +171,7 @@ namespace SportsDriveRecorder
             // 
             // pnlTop
             // 
-            this.pnlTop.Controls.AddRange(new System.Windows.Forms.Control[] { this.pnlDateTime, this.pctGps, this.cmbZoom, this.btnFullScreen, this.btnGoogleEarth, this.btnStopWatch, this.btnCut, this.btnZoom, this.btnSnapShot, this.btnSetting, this.btnFileSave, this.btnOpenFile });
+            this.pnlTop.Controls.AddRange(new System.Windows.Forms.Control[] { this.pnlDateTime, this.pctGps, this.btnFullScreen, this.btnGoogleEarth, this.btnStopWatch, this.btnCut, this.cmbZoom, this.btnZoom, this.btnSnapShot, this.btnSetting, this.btnFileSave, this.btnOpenFile });
             this.pnlTop.Dock = System.Windows.Forms.DockStyle.Top;
             this.pnlTop.Size = new System.Drawing.Size(934, 50);
             // 

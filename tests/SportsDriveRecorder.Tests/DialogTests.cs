@@ -60,6 +60,8 @@ namespace SportsDriveRecorder.Tests
             string root = CardBuilder.MakeCard(new[] { t, t.AddMinutes(1) }, 10, 1000, 1, CardBuilder.Record(t.AddSeconds(30), 1));
             var card = new CardData(Path.Combine(root, "MOVE"));
             string pathBackup = CardBuilder.NewDir();
+            // プログラムと同じく、作業の完了を画面のスレッドで受ける(xunit の同期コンテキストではスレッドプールに渡る)
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 
             using (var dialog = new BackupDialog { CardData = card, PathBackup = pathBackup, FolderName = "20240501120000" })
             {
