@@ -25,18 +25,9 @@ namespace SportsDriveRecorder.Util
         /// <returns>画像ができたか</returns>
         public bool CreateThumbnail(string pathMovie, string pathThumbnail, int time)
         {
-            string args = string.Format(CultureInfo.InvariantCulture,
+            Run(string.Format(CultureInfo.InvariantCulture,
                 "-v error -y -ss {0:0.###} -i \"{1}\" -frames:v 1 -vf scale=160:-1 \"{2}\"",
-                time / 1000.0, pathMovie, pathThumbnail);
-            ProcessStartInfo info = new ProcessStartInfo(FFMPEG, args)
-            {
-                UseShellExecute = false,
-                CreateNoWindow = true
-            };
-            using (Process process = Process.Start(info))
-            {
-                process.WaitForExit();
-            }
+                time / 1000.0, pathMovie, pathThumbnail));
             return File.Exists(pathThumbnail);
         }
 

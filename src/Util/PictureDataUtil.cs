@@ -21,17 +21,12 @@ namespace SportsDriveRecorder.Util
         /// <returns></returns>
         public static VideoFrame GetCameraFrame(List<ChapterData> chapterDataList, int sumFrameTimeSpan)
         {
-            int offset = 0;
-            for (int i = 0; i < chapterDataList.Count; i++)
+            if (chapterDataList.Count == 0)
             {
-                PictureData pic = chapterDataList[i].GetPictureData(true);
-                if (sumFrameTimeSpan < offset + pic.GetFrameTimeSpan || i == chapterDataList.Count - 1)
-                {
-                    return pic.Video.GetCameraFrames(0, sumFrameTimeSpan - offset, true);
-                }
-                offset += pic.GetFrameTimeSpan;
+                return null;
             }
-            return null;
+            int index = GetChapterIndex(chapterDataList, ref sumFrameTimeSpan);
+            return chapterDataList[index].GetPictureData(true).Video.GetCameraFrames(0, sumFrameTimeSpan, true);
         }
 
         /// <summary>
