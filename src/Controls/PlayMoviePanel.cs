@@ -114,11 +114,6 @@ namespace SportsDriveRecorder.Controls
         private bool selectFrame;
 
         /// <summary>
-        /// 拡大中
-        /// </summary>
-        private bool isZoom;
-
-        /// <summary>
         /// フィルタグラフ
         /// </summary>
         private IGraphBuilder graphBuilder;
@@ -139,7 +134,7 @@ namespace SportsDriveRecorder.Controls
         private IVMRWindowlessControl9 windowlessControl;
 
         /// <summary>
-        /// 拡大倍率
+        /// 拡大倍率(1 は拡大なし)
         /// </summary>
         private double scale = 1;
 
@@ -421,7 +416,7 @@ namespace SportsDriveRecorder.Controls
         /// </summary>
         public bool IsZoom()
         {
-            return this.isZoom;
+            return this.scale > 1;
         }
 
         /// <summary>
@@ -429,9 +424,9 @@ namespace SportsDriveRecorder.Controls
         /// </summary>
         public void ResetScale()
         {
-            if (this.isZoom)
+            if (this.IsZoom())
             {
-                this.isZoom = false;
+                this.scale = 1;
                 this.UpdateVideoPosition();
                 ChangeZoomState?.Invoke(this, EventArgs.Empty);
             }
@@ -448,7 +443,6 @@ namespace SportsDriveRecorder.Controls
                 return;
             }
             this.scale = scale;
-            this.isZoom = true;
             this.UpdateVideoPosition();
             ChangeZoomState?.Invoke(this, EventArgs.Empty);
         }
@@ -552,9 +546,8 @@ namespace SportsDriveRecorder.Controls
             }
             int width, height, arWidth, arHeight;
             this.windowlessControl.GetNativeVideoSize(out width, out height, out arWidth, out arHeight);
-            double scale = this.isZoom ? this.scale : 1;
-            int w = (int)(width / scale);
-            int h = (int)(height / scale);
+            int w = (int)(width / this.scale);
+            int h = (int)(height / this.scale);
             Rectangle dst = this.pnlVideo.ClientRectangle;
             this.windowlessControl.SetVideoPosition(new DsRect((width - w) / 2, (height - h) / 2, (width - w) / 2 + w, (height - h) / 2 + h),
                 new DsRect(dst.Left, dst.Top, dst.Right, dst.Bottom));
