@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using SportsDriveRecorder.Dialogs;
 using SportsDriveRecorder.Types;
@@ -11,6 +12,25 @@ namespace SportsDriveRecorder.Tests
 {
     public class DialogTests
     {
+        /// <summary>
+        /// 作業の完了をコントロールのスレッドで受ける同期コンテキスト
+        /// (Mono の WindowsFormsSynchronizationContext は最初に作られたスレッドへ渡すので、テストのスレッドが変わると届かない)
+        /// </summary>
+        private class ControlSynchronizationContext : SynchronizationContext
+        {
+            private readonly Control control;
+
+            public ControlSynchronizationContext(Control control)
+            {
+                this.control = control;
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                this.control.BeginInvoke(d, state);
+            }
+        }
+
         [Fact]
         public void BackupListNewestFirstAndOkRules()
         {
@@ -60,11 +80,11 @@ namespace SportsDriveRecorder.Tests
             string root = CardBuilder.MakeCard(new[] { t, t.AddMinutes(1) }, 10, 1000, 1, CardBuilder.Record(t.AddSeconds(30), 1));
             var card = new CardData(Path.Combine(root, "MOVE"));
             string pathBackup = CardBuilder.NewDir();
-            // プログラムと同じく、作業の完了を画面のスレッドで受ける(xunit の同期コンテキストではスレッドプールに渡る)
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
 
             using (var dialog = new BackupDialog { CardData = card, PathBackup = pathBackup, FolderName = "20240501120000" })
             {
+                // プログラムと同じく、作業の完了を画面のスレッドで受ける(xunit の同期コンテキストではスレッドプールに渡る)
+                SynchronizationContext.SetSynchronizationContext(new ControlSynchronizationContext(dialog));
                 dialog.Show();
                 var watch = Stopwatch.StartNew();
                 while (!dialog.IsDisposed && watch.ElapsedMilliseconds < 10000)
