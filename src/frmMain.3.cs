@@ -940,6 +940,7 @@ namespace SportsDriveRecorder
                         this.tblEvent.Rows.Add(row);
                         // An existing thumbnail path is applied straight away. Otherwise the
                         // handler fills it in when the card data raises the event.
+                        this.cardData.CreatedProtectThumbnail -= new CardData.CreatedProtectThumbnailHandler(this.cardData_CreatedProtectThumbnail);
                         this.cardData.CreatedProtectThumbnail += new CardData.CreatedProtectThumbnailHandler(this.cardData_CreatedProtectThumbnail);
                         if (!string.IsNullOrEmpty(mpi.PathThumbnail))
                         {
@@ -973,6 +974,7 @@ namespace SportsDriveRecorder
                         row[this.colSurveillanceDateString] = mpi.DateTime.ToString(TAB_DATE_FORMAT);
                         row[this.colSurveillanceMoveProtectInfo] = mpi;
                         this.tblSurveillance.Rows.Add(row);
+                        this.cardData.CreatedSurveillanceThumbnail -= new CardData.CreatedSurveillanceThumbnailHandler(this.cardData_CreatedSurveillanceThumbnail);
                         this.cardData.CreatedSurveillanceThumbnail += new CardData.CreatedSurveillanceThumbnailHandler(this.cardData_CreatedSurveillanceThumbnail);
                         if (!string.IsNullOrEmpty(mpi.PathThumbnail))
                         {

@@ -579,7 +579,7 @@ namespace SportsDriveRecorder
                             Verb = "runas",
                         });
                     // Blocks the UI thread until setup.bat ends; the "runas" verb asks for
-                    // elevation, and declining it throws and lands in the empty catch.
+                    // elevation, and declining it throws and lands in the catch, which logs it.
                     p.WaitForExit();
                     if (p.ExitCode == 0)
                     {
@@ -596,8 +596,11 @@ namespace SportsDriveRecorder
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Loggers loggers = new Loggers();
+                loggers.Warn(string.Format("{0} " + "警告内容:{1}", Loggers.GetMethodName(), ex.Message));
+                loggers.Debug(ex);
             }
 
             //Frameworkのバージョンチェック
@@ -773,10 +776,14 @@ namespace SportsDriveRecorder
                     ClientRectangle.Width,
                     ClientRectangle.Height - pnlTop.Height);
                 e.Graphics.DrawImage(img, dstRect, srcRect, GraphicsUnit.Pixel);
-                e.Graphics.DrawString(drawString, FontUtil.GetFontEurostileBoldItalic(50f),
+                Font font = FontUtil.GetFontEurostileBoldItalic(50f);
+                e.Graphics.DrawString(drawString, font,
                     Brushes.White,
                     dstRect,
                     sf);
+                font.Dispose();
+                img.Dispose();
+                sf.Dispose();
             }
         }
 

@@ -167,9 +167,9 @@ namespace SportsDriveRecorder.Const
         /// These patterns are meant for case-insensitive matching, because PATTERN_MOVE uses upper
         /// case while these use lower case.
         /// </summary>
-        public static readonly string PATTERN_MOVE_REGEX_DIR = @"^[\\]*move[0-9]+\\\w+[.mp4]";
-        public static readonly string PATTERN_MOVE_REGEX_FILE = @"m[0-9]{16}[.mp4]";
-        public static readonly string PATTERN_MOVE_REGEX_FILE2 = @"[0-9]{12}_[MS]{1}[0-9]{4}[.mp4]";
+        public static readonly string PATTERN_MOVE_REGEX_DIR = @"^[\\]*move[0-9]+\\\w+\.mp4$";
+        public static readonly string PATTERN_MOVE_REGEX_FILE = @"^m[0-9]{16}\.mp4$";
+        public static readonly string PATTERN_MOVE_REGEX_FILE2 = @"^[0-9]{12}_[MS]{1}[0-9]{4}\.mp4$";
         public static readonly string PATTERN_MOVE_REGEX_INFO = @"[0-9]{16}";
 
         // イベント動画の再生時間(Eventフォルダ自作時にのみ使用)

@@ -1014,8 +1014,6 @@ namespace SportsDriveRecorder.Types
         /// <param name="path">ファイルパス</param>
         public void Load(String path)
         {
-            // Unlike Load_SETINF, the camera fields are not cleared here, so camera values from an
-            // earlier load remain.
             this.fileInfo = null;
             this.buzzAction = null;
             this.buzzOperation = null;
@@ -1059,6 +1057,13 @@ namespace SportsDriveRecorder.Types
             this.surveillanceLevel = null;
 
             this.qualityMode = null;
+
+            this.camHeight = null;
+            this.camPosition = null;
+            this.camPitch = null;
+            this.camYaw = null;
+            this.camRoll = null;
+            this.camCalibration = null;
 
             this.unknownData.Clear();
 
@@ -1506,37 +1511,37 @@ namespace SportsDriveRecorder.Types
                 case DataType.CamHeight:
                     if (this.camHeight != null)
                     {
-                        // The camera bytes are passed as they are held in memory, in the order
-                        // SetByteData left them after Array.Reverse.
-                        outData = CreateItemBytes(GRP_CD_CAM_HEIGHT, this.camHeight);
+                        // SetByteData reversed the camera bytes, so they are reversed back to the
+                        // file's order.
+                        outData = CreateItemBytes(GRP_CD_CAM_HEIGHT, this.camHeight.Reverse().ToArray());
                     }
                     break;
 
                 case DataType.CamPosition:
                     if (this.camPosition != null)
                     {
-                        outData = CreateItemBytes(GRP_CD_CAM_POSITION, this.camPosition);
+                        outData = CreateItemBytes(GRP_CD_CAM_POSITION, this.camPosition.Reverse().ToArray());
                     }
                     break;
 
                 case DataType.CamYaw:
                     if (this.camYaw != null)
                     {
-                        outData = CreateItemBytes(GRP_CD_CAM_YAW, this.camYaw);
+                        outData = CreateItemBytes(GRP_CD_CAM_YAW, this.camYaw.Reverse().ToArray());
                     }
                     break;
 
                 case DataType.CamPitch:
                     if (this.camPitch != null)
                     {
-                        outData = CreateItemBytes(GRP_CD_CAM_PITCH, this.camPitch);
+                        outData = CreateItemBytes(GRP_CD_CAM_PITCH, this.camPitch.Reverse().ToArray());
                     }
                     break;
 
                 case DataType.CamRoll:
                     if (this.camRoll != null)
                     {
-                        outData = CreateItemBytes(GRP_CD_CAM_ROLL, this.camRoll);
+                        outData = CreateItemBytes(GRP_CD_CAM_ROLL, this.camRoll.Reverse().ToArray());
                     }
                     break;
 

@@ -54,7 +54,8 @@ namespace SportsDriveRecorder.Tests
                 Rec(0x08, 0x01, 0x01, 0x25),                    // GTrgLevel 125
                 Rec(0x08, 0x12, 0x01, 0x15),                    // ModAngle -15
                 Rec(0x07, 0x38, 0x03), Rec(0x07, 0x44, 0x03),   // NoticeWobble 標準
-                Rec(0x07, 0x39, 22));                           // NoticeDeparture 20 + 標準
+                Rec(0x07, 0x39, 22),                            // NoticeDeparture 20 + 標準
+                Rec(0x01, 0x59, 0x3F, 0xC0, 0x00, 0x00));       // CamHeight 1.5 (ビッグエンディアン)
 
             using (var form = new frmMain())
             using (var dialog = new SettingDialog())
@@ -82,11 +83,13 @@ namespace SportsDriveRecorder.Tests
                 Assert.True(HasRecord(data, Rec(0x03, 0x01, 0x07)));
                 Assert.True(HasRecord(data, Rec(0x07, 0x39, 23)));
                 Assert.True(HasRecord(data, Rec(0x08, 0x12, 0x01, 0x15)));
+                Assert.Equal(1.5f, info.GetCamHeight());
+                Assert.True(HasRecord(data, Rec(0x01, 0x59, 0x3F, 0xC0, 0x00, 0x00)));
                 Assert.False(HasRecord(data, Rec(0x55, 0x55, 0x01)));
-                // FileInfo, CarType(固定値), 7件の値, その後は 0xFF
+                // FileInfo, CarType(固定値), 8件の値, その後は 0xFF
                 int count = 0;
                 while (!data.Skip(count * 8).Take(8).All(b => b == 0xFF)) count++;
-                Assert.Equal(9, count);
+                Assert.Equal(10, count);
                 Assert.True(data.Skip(count * 8).All(b => b == 0xFF));
                 for (int i = 2; i < count; i++)
                 {

@@ -21,7 +21,7 @@ namespace SportsDriveRecorder.Tests
         public void GetMoveFilesFiltersAndSorts()
         {
             string dir = CardBuilder.NewDir();
-            foreach (string name in new[] { "m2024010110000000.MP4", "m2024010109000000.mp4", "m2024010108000000.DAT", "x.MP4", "m123.MP4" })
+            foreach (string name in new[] { "m2024010110000000.MP4", "m2024010109000000.mp4", "m2024010108000000.DAT", "x.MP4", "m123.MP4", "xm2024010111000000.MP4", "m2024010112000000p.MP4" })
             {
                 File.WriteAllText(Path.Combine(dir, name), "");
             }
