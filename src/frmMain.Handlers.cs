@@ -103,7 +103,7 @@ namespace SportsDriveRecorder
 
         private void webMapControl_MarkerClick(object sender, MapEventArgs e)
         {
-            var flag = isLoading;
+            var oldIsLoading = isLoading;
             isLoading = true;
             try
             {
@@ -164,7 +164,7 @@ namespace SportsDriveRecorder
             }
             finally
             {
-                isLoading = flag;
+                isLoading = oldIsLoading;
             }
         }
 
@@ -386,7 +386,7 @@ namespace SportsDriveRecorder
         {
             // Syncing the chapter grid would fire dgvChapter_SelectionChanged. isLoading is set to
             // suppress that, and the previous value is restored in finally.
-            var flag = isLoading;
+            var oldIsLoading = isLoading;
             isLoading = true;
             playMoviePanel.ResetScale();
             try
@@ -423,7 +423,7 @@ namespace SportsDriveRecorder
             }
             finally
             {
-                isLoading = flag;
+                isLoading = oldIsLoading;
             }
         }
 
@@ -433,7 +433,7 @@ namespace SportsDriveRecorder
         /// </summary>
         private void playMoviePanel_NextTrip(object sender, EventArgs e)
         {
-            var flag = isLoading;
+            var oldIsLoading = isLoading;
             isLoading = true;
             try
             {
@@ -472,7 +472,7 @@ namespace SportsDriveRecorder
             }
             finally
             {
-                isLoading = flag;
+                isLoading = oldIsLoading;
             }
         }
 
@@ -481,7 +481,7 @@ namespace SportsDriveRecorder
         /// </summary>
         private void playMoviePanel_PrevTrip(object sender, EventArgs e)
         {
-            var flag = isLoading;
+            var oldIsLoading = isLoading;
             isLoading = true;
             try
             {
@@ -519,7 +519,7 @@ namespace SportsDriveRecorder
             }
             finally
             {
-                isLoading = flag;
+                isLoading = oldIsLoading;
             }
         }
 
@@ -824,9 +824,9 @@ namespace SportsDriveRecorder
 
         private void dgvChapter_SelectionChanged(object sender, EventArgs e)
         {
-            // The flag is restored after the catch block, and also on the early returns through
-            // the finally-less path. Returns before line 617 leave it unchanged.
-            var flag = isLoading;
+            // isLoading is restored after the catch block. The early returns come before it is
+            // set, so they leave it unchanged.
+            var oldIsLoading = isLoading;
             try
             {
                 if (dgvChapter.CurrentRow == null || dgvChapter.CurrentCell == null)
@@ -896,7 +896,7 @@ namespace SportsDriveRecorder
                 log.Debug(ex);
                 MessageBox.Show(ex.Message, "警告", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
-            isLoading = flag;
+            isLoading = oldIsLoading;
         }
 
         private void dgvEvent_SelectionChanged(object sender, EventArgs e)

@@ -1109,7 +1109,7 @@ namespace SportsDriveRecorder
         /// <returns>読み込めたかどうか</returns>
         private bool ReadFile(string path)
         {
-            bool flag = this.isLoading;
+            bool oldIsLoading = this.isLoading;
             this.isLoading = true;
             try
             {
@@ -1144,7 +1144,7 @@ namespace SportsDriveRecorder
             }
             finally
             {
-                this.isLoading = flag;
+                this.isLoading = oldIsLoading;
             }
         }
 
@@ -1153,7 +1153,7 @@ namespace SportsDriveRecorder
         /// </summary>
         private void CloseFile()
         {
-            bool flag = this.isLoading;
+            bool oldIsLoading = this.isLoading;
             this.isLoading = true;
             try
             {
@@ -1190,7 +1190,7 @@ namespace SportsDriveRecorder
             }
             finally
             {
-                this.isLoading = flag;
+                this.isLoading = oldIsLoading;
             }
         }
 
@@ -1216,7 +1216,7 @@ namespace SportsDriveRecorder
                 return false;
             }
 
-            bool flag = this.isLoading;
+            bool oldIsLoading = this.isLoading;
             this.isLoading = true;
             try
             {
@@ -1244,7 +1244,7 @@ namespace SportsDriveRecorder
             }
             finally
             {
-                this.isLoading = flag;
+                this.isLoading = oldIsLoading;
             }
         }
 
@@ -1299,7 +1299,7 @@ namespace SportsDriveRecorder
                 return false;
             }
 
-            bool flag = this.isLoading;
+            bool oldIsLoading = this.isLoading;
             this.isLoading = true;
             try
             {
@@ -1327,7 +1327,7 @@ namespace SportsDriveRecorder
             }
             finally
             {
-                this.isLoading = flag;
+                this.isLoading = oldIsLoading;
             }
         }
 

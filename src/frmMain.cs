@@ -718,9 +718,9 @@ namespace SportsDriveRecorder
                     }
 
                     // 風船再生設定
-                    bool? zikken = webMapControl.GetDispBalloon();
+                    bool? dispBalloon = webMapControl.GetDispBalloon();
                     // If the map cannot report the balloon setting, it is saved as true.
-                    Settings.Default.iniMapDispBalloon = zikken == null ? true : (bool)zikken;
+                    Settings.Default.iniMapDispBalloon = dispBalloon == null ? true : (bool)dispBalloon;
                 }
 
                 //その他
