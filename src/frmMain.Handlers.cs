@@ -122,7 +122,7 @@ namespace SportsDriveRecorder
                             {
                                 if (e.ChapterIndex >= 0 && e.ChapterIndex < dgvChapter.Rows.Count)
                                 {
-                                    notifyTabInfo("C", e.ChapterIndex);
+                                    notifyTabInfo(TABID_CHAPTER, e.ChapterIndex);
                                 }
                             }
                             else
@@ -620,7 +620,7 @@ namespace SportsDriveRecorder
                 // example, 3.0 + 0.5 = 3.5, which wraps to 0.5.
                 double newValue = circleChart.MaxG;
                 newValue += 0.5;
-                if (newValue > 3.0d) newValue = 0.5;
+                if (newValue > CIRCLE_MAX_G) newValue = CIRCLE_MIN_G;
 
                 Image image, pushedImage;
                 // The images are fetched before any state changes. If this throws, the chart,
@@ -844,7 +844,7 @@ namespace SportsDriveRecorder
                 isLoading = true;
 
                 //地図上のチャプターマーカーを選択
-                string key = string.Format("{0}{1}_{2}", "C", recIndex, chapterIndex);
+                string key = string.Format("{0}{1}_{2}", TABID_CHAPTER, recIndex, chapterIndex);
                 webMapControl.ChangeActiveMarker(key);
 
                 var rowView = (DataRowView)dgvChapter.CurrentRow.DataBoundItem;
@@ -867,7 +867,7 @@ namespace SportsDriveRecorder
                 if (playMoviePanel.PlayType == Const.CommonConst.PlayType.Movie
                     && playMoviePanel.ChapterDataList.Count > 0)
                 {
-                    notifyTabInfo("C", chapterIndex);
+                    notifyTabInfo(TABID_CHAPTER, chapterIndex);
                     // While the stopwatch runs or frame-select is active, the grid is forced back
                     // to the player's current chapter instead of following the user's click.
                     if ((stopWatchDialog.Status == Dialogs.StopWatchStatus.Start)
@@ -917,7 +917,7 @@ namespace SportsDriveRecorder
                 if (ChangeEventSelectRow(index))
                 {
                     //地図上のイベントマーカーを選択
-                    string key = string.Format("{0}{1}", "E", index);
+                    string key = string.Format("{0}{1}", TABID_EVENT, index);
                     webMapControl.ChangeActiveMarker(key);
 
                     object value = ((DataRowView)dgvEvent.CurrentRow.DataBoundItem).Row[colEventThumb];
@@ -973,7 +973,7 @@ namespace SportsDriveRecorder
                 if (ChangeSurveillanceSelectRow(index))
                 {
                     //地図上のイベントマーカーを選択
-                    string key = string.Format("{0}{1}", "S", index);
+                    string key = string.Format("{0}{1}", TABID_SURVEILLANCE, index);
                     webMapControl.ChangeActiveMarker(key);
 
                     object value = ((DataRowView)dgvSurveillance.CurrentRow.DataBoundItem).Row[colSurveillanceThumb];

@@ -174,9 +174,9 @@ namespace SportsDriveRecorder
                             this.driveInfo = reader.GetAccCorrectedResult();
 
                             DateTime startTime;
-                            // Zero ticks equals DateTime.MinValue, which serves as the "not
-                            // currently timing a drive" marker in the loop below.
-                            startTime = new DateTime(0);
+                            // DateTime.MinValue serves as the "not currently timing a drive"
+                            // marker in the loop below.
+                            startTime = DateTime.MinValue;
 
                             // 今回分の終了時刻が最小値の場合は運転レポートを作らない
                             if (reader.lastDateThisTime > DateTime.MinValue)
@@ -1049,7 +1049,7 @@ namespace SportsDriveRecorder
                     if ((cirLati != 0) || (cirLont != 0))
                     {
                         string info = chpDt.Value.ToString("yyyy.MM.dd HH:mm:ss");
-                        string id = string.Format("{0}{1}_{2}", "C", i, j);
+                        string id = string.Format("{0}{1}_{2}", TABID_CHAPTER, i, j);
                         webMapControl.AddMarker(id, cirLati, cirLont, info, MarkerType.C, i, j);
 
                         // The first chapter with a position becomes the map centre.
@@ -1090,7 +1090,7 @@ namespace SportsDriveRecorder
                 if ((cirLati != 0) || (cirLont != 0))
                 {
                     string info = mpi.DateTime.ToString("yyyy.MM.dd HH:mm:ss");
-                    string id = string.Format("{0}{1}", "E", i);
+                    string id = string.Format("{0}{1}", TABID_EVENT, i);
                     webMapControl.AddMarker(id, cirLati, cirLont, info, MarkerType.E, i);
                 }
             }

@@ -96,17 +96,17 @@ namespace SportsDriveRecorder
         private const string TOOLTIP_FULLSCREEN_CLOSE = "フルスクリーン解除";
 
         /// <summary>
-        /// TEXT_EVENT_NON
+        /// TXT_EVENT_NON
         /// </summary>
         private const string TXT_EVENT_NON = "不明";
 
         /// <summary>
-        /// TEXT_EVENT_G
+        /// TXT_EVENT_G
         /// </summary>
         private const string TXT_EVENT_G = "オート";
 
         /// <summary>
-        /// TEXT_EVENT_SW
+        /// TXT_EVENT_SW
         /// </summary>
         private const string TXT_EVENT_SW = "マニュアル";
 
