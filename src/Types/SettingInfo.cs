@@ -135,9 +135,9 @@ namespace SportsDriveRecorder.Types
         private readonly byte[] GRP_CD_NOTICE_WOBBLE_SPEED = new byte[] { 0x07, 0x43 };
         private readonly byte[] GRP_CD_NOTICE_WOBBLE_ACCESS_SPEED = new byte[] { 0x07, 0x44 };
 
-        private readonly byte[] GRP_CD_NOTICE_PROTRUDE_LWD_DISTANCE = new byte[] { 0x07, 0x26 };
-        private readonly byte[] GRP_CD_NOTICE_PROTRUDE_LWD_SPEED = new byte[] { 0x07, 0x27 };
-        private readonly byte[] GRP_CD_NOTICE_PROTRUDE_LWD_ACCESS_SPEED = new byte[] { 0x07, 0x28 };
+        private readonly byte[] GRP_CD_NOTICE_PROTRUDE_LDW_DISTANCE = new byte[] { 0x07, 0x26 };
+        private readonly byte[] GRP_CD_NOTICE_PROTRUDE_LDW_SPEED = new byte[] { 0x07, 0x27 };
+        private readonly byte[] GRP_CD_NOTICE_PROTRUDE_LDW_ACCESS_SPEED = new byte[] { 0x07, 0x28 };
         private readonly byte[] GRP_CD_NOTICE_PROTRUDE_TIME = new byte[] { 0x07, 0x45 };
 
         private readonly byte[] GRP_CD_NOTICE_DISTANCE_SET_TIME = new byte[] { 0x07, 0x34 };
@@ -265,13 +265,11 @@ namespace SportsDriveRecorder.Types
         /// <summary>
         /// コンストラクタ 
         /// </summary>
-        /// <param name="f">ファイル情報</param>
-        public SettingInfo(byte[] f)
+        /// <param name="fileInfo">ファイル情報</param>
+        public SettingInfo(byte[] fileInfo)
         {
-            // The new array is replaced at once by the caller's array. The object keeps the
-            // caller's reference, not a copy.
-            fileInfo = new byte[2] ;
-            fileInfo = f;
+            // The object keeps the caller's reference, not a copy.
+            this.fileInfo = fileInfo;
         }
 
         /// <summary>
@@ -299,7 +297,7 @@ namespace SportsDriveRecorder.Types
             byte[] comp_data = ((SettingInfo)obj).GetOutputData();
 
             //出力データが等しいかどうか返す
-            return my_data.ToArray().SequenceEqual(comp_data.ToArray<byte>());
+            return my_data.SequenceEqual(comp_data);
         }
 
         /// <summary>
@@ -535,7 +533,7 @@ namespace SportsDriveRecorder.Types
 
             if (noticeWobbleAccessSpeed != null)
             {
-                value = (int)noticeWobbleAccessSpeed[0];
+                value = noticeWobbleAccessSpeed[0];
             }
             
             return value;
@@ -637,7 +635,7 @@ namespace SportsDriveRecorder.Types
             int? value = null;
             if (this.noticeProtrudeTime != null)
             {
-                value = (int)noticeProtrudeTime[0];
+                value = noticeProtrudeTime[0];
             }
 
             return value;
@@ -728,7 +726,7 @@ namespace SportsDriveRecorder.Types
 
             // Stored as a plain binary byte, not BCD. Convert.ToByte throws OverflowException
             // outside 0-255.
-            noticeDistanceSpeed[0] = Convert.ToByte(value.ToString());
+            noticeDistanceSpeed[0] = Convert.ToByte(value);
         }
         #endregion
 
@@ -811,7 +809,6 @@ namespace SportsDriveRecorder.Types
             // The speed record is always removed here, whichever value is chosen, so only the
             // on/off record is written.
             this.noticeNoEntry = new byte[1];
-            this.noticeNoEntrySpeed = new byte[1];
             this.noticeNoEntrySpeed = null;
 
             if (value.Equals((int)YesNoValue.Yes))
@@ -991,12 +988,12 @@ namespace SportsDriveRecorder.Types
                 // at byte 24. For example, a count of 3 reads the bytes 24-47.
                 byte confNum = fileBuf[8];
 
-                for (int curItemHead = 24; curItemHead < 24 + (confNum * 8); curItemHead += 8)
+                for (int curItemHead = 24; curItemHead < 24 + (confNum * ITEM_BYTE_COUNT); curItemHead += ITEM_BYTE_COUNT)
                 {
                     //1パラメータ辺りのBYTE
-                    byte[] oneParam = new byte[8];
+                    byte[] oneParam = new byte[ITEM_BYTE_COUNT];
                     // Array.Copy throws if the count claims more records than the file holds.
-                    Array.Copy(fileBuf, curItemHead, oneParam, 0, 8);
+                    Array.Copy(fileBuf, curItemHead, oneParam, 0, ITEM_BYTE_COUNT);
 
                     // A bad checksum or an unknown group/code makes SetByteData return false. The
                     // record is skipped and loading continues.
@@ -1082,13 +1079,13 @@ namespace SportsDriveRecorder.Types
                 // A file with no header: 8-byte records from offset 0 to the end. The 0xFF padding
                 // written by Save passes the checksum, because seven 0xFF bytes XOR to 0xFF, but
                 // its group/code matches nothing, so it is ignored.
-                for (int curItemHead = 0; curItemHead < fileBuf.Length; curItemHead += 8)
+                for (int curItemHead = 0; curItemHead < fileBuf.Length; curItemHead += ITEM_BYTE_COUNT)
                 {
                     //1パラメータ辺りのBYTE
-                    byte[] oneParam = new byte[8];
+                    byte[] oneParam = new byte[ITEM_BYTE_COUNT];
                     // The length must be a multiple of 8. Otherwise the last copy runs past the
                     // buffer and throws.
-                    Array.Copy(fileBuf, curItemHead, oneParam, 0, 8);
+                    Array.Copy(fileBuf, curItemHead, oneParam, 0, ITEM_BYTE_COUNT);
 
                     SetByteData(oneParam);
                 }
@@ -1105,8 +1102,8 @@ namespace SportsDriveRecorder.Types
             if (File.Exists(path))
             {
                 // Clears attributes such as read-only so that File.Create can overwrite the file.
-                System.IO.FileInfo fileInfo = new System.IO.FileInfo(path);
-                fileInfo.Attributes = FileAttributes.Normal;
+                System.IO.FileInfo file = new System.IO.FileInfo(path);
+                file.Attributes = FileAttributes.Normal;
             }
 
             using (BinaryWriter bw = new BinaryWriter(File.Create(path)))
@@ -1129,7 +1126,7 @@ namespace SportsDriveRecorder.Types
         /// <summary>
         /// 境界値判定をする
         /// </summary>
-        public static bool checkRange<Type>(Type tTarget, Type tLow, Type tHigh, bool isPermission) where Type : IComparable
+        public static bool checkRange<T>(T tTarget, T tLow, T tHigh, bool isPermission) where T : IComparable
         {
             // isPermission true means the bounds are inclusive (tLow <= tTarget <= tHigh), and
             // false means exclusive. For example, 5 in [5, 10] passes only with isPermission true.
@@ -1167,7 +1164,7 @@ namespace SportsDriveRecorder.Types
         {
             return 0;
         }
-        public void SetRecSound(int a)
+        public void SetRecSound(int value)
         {            
         }
 
@@ -1427,21 +1424,21 @@ namespace SportsDriveRecorder.Types
                 case DataType.NoticeProtrudeLDWDistance:
                     if (this.noticeProtrudeLDWDistance != null)
                     {
-                        outData = CreateItemBytes(GRP_CD_NOTICE_PROTRUDE_LWD_DISTANCE, noticeProtrudeLDWDistance);
+                        outData = CreateItemBytes(GRP_CD_NOTICE_PROTRUDE_LDW_DISTANCE, noticeProtrudeLDWDistance);
                     }
                     break;
 
                 case DataType.NoticeProtrudeLDWSpeed:
                     if (this.noticeProtrudeLDWSpeed != null)
                     {
-                        outData = CreateItemBytes(GRP_CD_NOTICE_PROTRUDE_LWD_SPEED, noticeProtrudeLDWSpeed);
+                        outData = CreateItemBytes(GRP_CD_NOTICE_PROTRUDE_LDW_SPEED, noticeProtrudeLDWSpeed);
                     }
                     break;
 
                 case DataType.NoticeProtrudeLDWAccessSpeed:
                     if (this.noticeProtrudeLDWAccessSpeed != null)
                     {
-                        outData = CreateItemBytes(GRP_CD_NOTICE_PROTRUDE_LWD_ACCESS_SPEED, noticeProtrudeLDWAccessSpeed);
+                        outData = CreateItemBytes(GRP_CD_NOTICE_PROTRUDE_LDW_ACCESS_SPEED, noticeProtrudeLDWAccessSpeed);
                     }
                     break;
 
@@ -1696,19 +1693,19 @@ namespace SportsDriveRecorder.Types
                     Array.Copy(item, 2, value, 0, value.Length);
                     this.noticeWobbleAccessSpeed = value;
                 }
-                else if (groupCd.SequenceEqual(GRP_CD_NOTICE_PROTRUDE_LWD_DISTANCE))
+                else if (groupCd.SequenceEqual(GRP_CD_NOTICE_PROTRUDE_LDW_DISTANCE))
                 {
                     byte[] value = new byte[1];
                     Array.Copy(item, 2, value, 0, value.Length);
                     this.noticeProtrudeLDWDistance = value;
                 }
-                else if (groupCd.SequenceEqual(GRP_CD_NOTICE_PROTRUDE_LWD_SPEED))
+                else if (groupCd.SequenceEqual(GRP_CD_NOTICE_PROTRUDE_LDW_SPEED))
                 {
                     byte[] value = new byte[2];
                     Array.Copy(item, 2, value, 0, value.Length);
                     this.noticeProtrudeLDWSpeed = value;
                 }
-                else if (groupCd.SequenceEqual(GRP_CD_NOTICE_PROTRUDE_LWD_ACCESS_SPEED))
+                else if (groupCd.SequenceEqual(GRP_CD_NOTICE_PROTRUDE_LDW_ACCESS_SPEED))
                 {
                     byte[] value = new byte[2];
                     Array.Copy(item, 2, value, 0, value.Length);
