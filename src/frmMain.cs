@@ -547,13 +547,13 @@ namespace SportsDriveRecorder
                 string verstr = Settings.Default.version;
                 if (!string.IsNullOrEmpty(verstr))
                 {
-                    string[] tmp = verstr.Split(new char[] { '.' });
+                    string[] parts = verstr.Split(new char[] { '.' });
                     // int.Parse throws on a non-numeric part; the outer catch then skips the whole
                     // codec check and setup for this launch.
-                    vMajor = tmp.Length > 0 ? int.Parse(tmp[0]) : 0;
-                    vMinor = tmp.Length > 1 ? int.Parse(tmp[1]) : 0;
-                    vBuild = tmp.Length > 2 ? int.Parse(tmp[2]) : 0;
-                    vPrivate = tmp.Length > 3 ? int.Parse(tmp[3]) : 0;
+                    vMajor = parts.Length > 0 ? int.Parse(parts[0]) : 0;
+                    vMinor = parts.Length > 1 ? int.Parse(parts[1]) : 0;
+                    vBuild = parts.Length > 2 ? int.Parse(parts[2]) : 0;
+                    vPrivate = parts.Length > 3 ? int.Parse(parts[3]) : 0;
                 }
                 // Any difference from the running build's version, newer or older, requires setup
                 // to run again.

@@ -129,13 +129,14 @@ namespace SportsDriveRecorder.Const
         public static readonly string DIR_PATH_COMPANY_NAME = "Ten";
 
         // 走行中データの一時ファイル保存先(日付にASIを付け足してフルパスにして設定して使用する)
-        public static System.Reflection.AssemblyTitleAttribute asmttl = (System.Reflection.AssemblyTitleAttribute)Attribute.GetCustomAttribute(System.Reflection.Assembly.GetExecutingAssembly(), typeof(System.Reflection.AssemblyTitleAttribute));
+        public static System.Reflection.AssemblyTitleAttribute assemblyTitle = (System.Reflection.AssemblyTitleAttribute)Attribute.GetCustomAttribute(System.Reflection.Assembly.GetExecutingAssembly(), typeof(System.Reflection.AssemblyTitleAttribute));
         /// <summary>
         /// The path ends in "DrivingReport_" with no separator, so the date and "ASI" are appended
-        /// straight to the file name. asmttl is declared above, so it is set before this line runs.
-        /// An assembly without an AssemblyTitle attribute would make type initialization fail here.
+        /// straight to the file name. assemblyTitle is declared above, so it is set before this
+        /// line runs. An assembly without an AssemblyTitle attribute would make type
+        /// initialization fail here.
         /// </summary>
-        public static readonly string DIR_PATH_DRIVING_REPORT = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\" + asmttl.Title + "\\DrivingReport\\DrivingReport_";
+        public static readonly string DIR_PATH_DRIVING_REPORT = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\" + assemblyTitle.Title + "\\DrivingReport\\DrivingReport_";
 
         // 表示用ラベル
         public static readonly string DATETIME_LABEL_NODATA = "----/--/-- --:--";    // 日付

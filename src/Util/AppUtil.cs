@@ -75,12 +75,11 @@ namespace SportsDriveRecorder.Util
         /// <returns></returns>
         public static bool CheckVMR9Supported()
         {
-            IBaseFilter g_vmr9 = null;
             // Creating the VMR9 COM object throws if the renderer is unavailable, so this check
             // reports failure by throwing, not by returning false.
-            g_vmr9 = (IBaseFilter)new VideoMixingRenderer9();
+            IBaseFilter vmr9 = (IBaseFilter)new VideoMixingRenderer9();
 
-            return g_vmr9 != null;
+            return vmr9 != null;
         }
     }
 }
