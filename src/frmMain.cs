@@ -599,7 +599,7 @@ namespace SportsDriveRecorder
             catch (Exception ex)
             {
                 Loggers loggers = new Loggers();
-                loggers.Warn(string.Format("{0} " + "警告内容:{1}", Loggers.GetMethodName(), ex.Message));
+                loggers.Warn(string.Format("{0} 警告内容:{1}", Loggers.GetMethodName(), ex.Message));
                 loggers.Debug(ex);
             }
 
@@ -828,7 +828,7 @@ namespace SportsDriveRecorder
             catch (Exception ex)
             {
                 Loggers loggers = new Loggers();
-                loggers.Warn(string.Format("{0} " + "警告内容:{1}", Loggers.GetMethodName(), ex.Message));
+                loggers.Warn(string.Format("{0} 警告内容:{1}", Loggers.GetMethodName(), ex.Message));
                 loggers.Debug(ex);
 
                 MessageBox.Show(ex.Message, "警告",
@@ -889,7 +889,7 @@ namespace SportsDriveRecorder
             catch (Exception ex)
             {
                 Loggers loggers = new Loggers();
-                loggers.Warn(string.Format("{0} " + "警告内容:{1}", Loggers.GetMethodName(), ex.Message));
+                loggers.Warn(string.Format("{0} 警告内容:{1}", Loggers.GetMethodName(), ex.Message));
                 loggers.Debug(ex);
 
                 MessageBox.Show(ex.Message, "警告",
@@ -943,7 +943,7 @@ namespace SportsDriveRecorder
             catch (Exception ex)
             {
                 Loggers loggers = new Loggers();
-                loggers.Warn(string.Format("{0} " + "警告内容:{1}", Loggers.GetMethodName(), ex.Message));
+                loggers.Warn(string.Format("{0} 警告内容:{1}", Loggers.GetMethodName(), ex.Message));
                 loggers.Debug(ex);
 
                 MessageBox.Show(ex.Message, "警告",
@@ -1009,7 +1009,7 @@ namespace SportsDriveRecorder
             catch (Exception ex)
             {
                 Loggers loggers = new Loggers();
-                loggers.Warn(string.Format("{0} " + "警告内容:{1}", Loggers.GetMethodName(), ex.Message));
+                loggers.Warn(string.Format("{0} 警告内容:{1}", Loggers.GetMethodName(), ex.Message));
                 loggers.Debug(ex);
 
                 MessageBox.Show(ex.Message, "警告",
