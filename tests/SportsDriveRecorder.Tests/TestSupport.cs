@@ -7,7 +7,7 @@ using System.Text;
 namespace SportsDriveRecorder.Tests
 {
     /// <summary>
-    /// テスト用のカード(shared/DESIGN.md のファイル配置)と録画ファイルを作る
+    /// テスト用のカード(README のファイル配置)と録画ファイルを作る
     /// </summary>
     public static class CardBuilder
     {
