@@ -918,58 +918,8 @@ namespace SportsDriveRecorder.Types
         /// </summary>
         public void Load_SETINF(String path)
         {
-            this.fileInfo = null;
-            this.buzzAction = null;
-            this.buzzOperation = null;
-            this.buzzNoCard = null;
-
-            this.guidanceVolume = null;
-
-            this.gTrgLevel = null;
-            this.gTrgTime = null;
-            this.pTrgLevel = null;
-            this.pTrgTime = null;
-
-            this.gTrgCross = null;
-
-            this.modAngle = null;
-            this.powerOff = null;
-
-            this.noticeSwerve = null;
-            this.noticeAceg = null;
-            this.noticeDeeg = null;
-
-            this.noticeWobbleTime = null;
-            this.noticeWobbleCount = null;
-            this.noticeWobbleSpeed = null;
-            this.noticeWobbleAccessSpeed = null;
-
-            this.noticeProtrudeLDWDistance = null;
-            this.noticeProtrudeLDWSpeed = null;
-            this.noticeProtrudeLDWAccessSpeed = null;
-            this.noticeProtrudeTime = null;
-
-            this.noticeDistanceSetTime = null;
-            this.noticeDistanceSpeed = null;
-            this.noticeDistanceDecTime = null;
-
-            this.noticeDeparture = null;
-
-            this.noticeNoEntry = null;
-            this.noticeNoEntrySpeed = null;
-
-            this.surveillanceLevel = null;
-
-            this.qualityMode = null;
-
-            this.camHeight = null;
-            this.camPosition = null;
-            this.camPitch = null;
-            this.camYaw = null;
-            this.camRoll = null;
-            this.camCalibration = null;
-
-            this.unknownData.Clear();
+            // 前回の値を残さないよう全項目を消す
+            this.InitSetting(this);
 
             byte[] fileBuf = null;
 
@@ -1011,58 +961,8 @@ namespace SportsDriveRecorder.Types
         /// <param name="path">ファイルパス</param>
         public void Load(String path)
         {
-            this.fileInfo = null;
-            this.buzzAction = null;
-            this.buzzOperation = null;
-            this.buzzNoCard = null;
-
-            this.guidanceVolume = null;
-
-            this.gTrgLevel = null;
-            this.gTrgTime = null;
-            this.pTrgLevel = null;
-            this.pTrgTime = null;
-
-            this.gTrgCross = null;
-
-            this.modAngle = null;
-            this.powerOff = null;
-
-            this.noticeSwerve = null;
-            this.noticeAceg = null;
-            this.noticeDeeg = null;
-
-            this.noticeWobbleTime = null;
-            this.noticeWobbleCount = null;
-            this.noticeWobbleSpeed = null;
-            this.noticeWobbleAccessSpeed = null;
-
-            this.noticeProtrudeLDWDistance = null;
-            this.noticeProtrudeLDWSpeed = null;
-            this.noticeProtrudeLDWAccessSpeed = null;
-            this.noticeProtrudeTime = null;
-
-            this.noticeDistanceSetTime = null;
-            this.noticeDistanceSpeed = null;
-            this.noticeDistanceDecTime = null;
-
-            this.noticeDeparture = null;
-
-            this.noticeNoEntry = null;
-            this.noticeNoEntrySpeed = null;
-
-            this.surveillanceLevel = null;
-
-            this.qualityMode = null;
-
-            this.camHeight = null;
-            this.camPosition = null;
-            this.camPitch = null;
-            this.camYaw = null;
-            this.camRoll = null;
-            this.camCalibration = null;
-
-            this.unknownData.Clear();
+            // 前回の値を残さないよう全項目を消す
+            this.InitSetting(this);
 
             byte[] fileBuf = null;
 
